@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class HoldButton : MonoBehaviour {
+
+	public GameObject thePrefab;
+	public bool myEnable = false;
+
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	}
+
+	/// <summary>
+	/// Any entering collider switches the sprite and sound on, but only a ball enables the target's
+	/// LunkaScript or Fan.
+	/// </summary>
+	void OnTriggerEnter (Collider other)
+	{
+		// Re-entry is ignored while the button is on, so the sound plays once per press.
+		if (myEnable)
+			return;
+
+		tk2dSprite tkSprite = GetComponent<tk2dSprite>();
+		tkSprite.spriteId = tkSprite.GetSpriteIdByName("HoldButtonOn");
+		myEnable = true;
+		GetComponent<AudioSource>().Play();
+
+		if (other.gameObject.name.StartsWith("Ball"))
+		{
+			LunkaScript fanScript = thePrefab.GetComponent<LunkaScript>();
+		
+			if (fanScript != null)
+				fanScript.MyEnable(true);
+
+			Fan fanScript1 = thePrefab.GetComponent<Fan>();
+			if (fanScript1 != null)
+				fanScript1.MyEnable(true);
+		}
+	}
+
+	void OnTriggerExit (Collider other)
+	{
+		// Any collider that leaves switches the button off.
+		tk2dSprite tkSprite = GetComponent<tk2dSprite>();
+		tkSprite.spriteId = tkSprite.GetSpriteIdByName("HoldButtonOff");
+		myEnable = false;
+
+		if (other.gameObject.name.StartsWith("Ball"))
+		{
+			LunkaScript fanScript = thePrefab.GetComponent<LunkaScript>();
+
+			if (fanScript != null)
+				fanScript.MyEnable(false);
+			
+			Fan fanScript1 = thePrefab.GetComponent<Fan>();
+			if (fanScript1 != null)
+				fanScript1.MyEnable(false);
+		}
+	}
+
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class buttonCloseHelp : baseGamepadButton
+{
+    public buttonCloseHelp() {}
+    
+    public void Start()
+    {
+        base.Start();
+        this.obj = transform;
+    }
+    
+    void OnButtonPressed()
+    {
+        TouchManager.lastFireTime = Time.realtimeSinceStartup;
+
+        // Destroying the parent removes the whole panel, this button included.
+        Transform goParent = transform.parent;
+        
+        if (goParent != null)
+        {
+            Destroy(goParent.gameObject);
+        }
+    }
+}

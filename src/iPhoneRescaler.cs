@@ -1,0 +1,69 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class iPhoneRescaler : MonoBehaviour
+{
+    void OnEnable()
+    {
+		// Subscribing in OnEnable and leaving in OnDisable keeps just one handler per live object.
+		SceneManager.sceneLoaded += OnLevelFinishedLoading;
+    }
+
+    // Function is called when the object becomes disabled or inactive.
+    void OnDisable()
+    {
+        // Unsubscribes the function to be called every time a scene is loaded
+		SceneManager.sceneLoaded -= OnLevelFinishedLoading;
+    }
+
+    void Awake()
+    {
+    }
+
+    void Start()
+    {
+        // Stays alive across scenes, so each new scene gets its side art added once by the
+        // handler.
+        DontDestroyOnLoad(this);
+
+        
+    }
+
+    // This function is called every time a scene is loaded.
+   void OnLevelFinishedLoading(Scene scene, LoadSceneMode mode)
+    {
+		CreateBoardExtension();
+    }
+
+	void CreateBoardExtension()
+	{
+		// The "DreamDale" scene gets no extension.
+		if (SceneManager.GetActiveScene().name.Equals("DreamDale"))
+		{
+			return;
+		}
+		GameObject boardTransform = GameObject.Find("Board");
+		GameObject boardTransform2 = GameObject.Find("Board2");
+		GameObject boardTransform3 = GameObject.Find("Board3");
+		GameObject bgTransform = GameObject.Find("BG");
+
+		if (bgTransform == null)
+		{
+			bgTransform = GameObject.Find("buttonBG");
+		}
+
+		// Level boards get "BoardSides" at the top level. Otherwise the menu art becomes a child
+		// of the background and is renamed "BG", so the AlphaManager fades skip it.
+		if (boardTransform != null || boardTransform2 != null || boardTransform3 != null)
+		{
+			var sides = Instantiate(Resources.Load("BoardSides"));
+		}
+		else
+		if (bgTransform != null)
+		{
+			GameObject side = Instantiate(Resources.Load("Sides")) as GameObject;
+			side.transform.parent = bgTransform.transform;
+			side.name = "BG";
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class selectStageMainScript : MonoBehaviour {
+
+    void Start () {
+	
+	}
+	
+	void Update () {	
+	}
+}
