@@ -1,0 +1,89 @@
+using UnityEngine;
+
+/// <summary>
+/// A smooth closed path (Catmull-Rom) through the world positions of this object's children, in
+/// order.
+/// </summary>
+public class SplineComponent : MonoBehaviour
+{
+    // Samples per span used to measure its length.
+    const int SAMPLES = 16;
+
+    public SplineComponent() { }
+
+    /// <summary>
+    /// The point distance world units along the path from the first child; the distance wraps
+    /// around the loop. One child gives its position, none gives this object's position.
+    /// </summary>
+    public Vector3 GetPosition(float distance)
+    {
+        int count = transform.childCount;
+        if (count == 0) {
+            return transform.position;
+        }
+
+        Vector3[] points = new Vector3[count];
+        for (int i = 0; i < count; i++) {
+            points[i] = transform.GetChild(i).position;
+        }
+        if (count == 1) {
+            return points[0];
+        }
+
+        // Sampled length of every span and of the whole loop.
+        float[] lengths = new float[count];
+        float total = 0f;
+        for (int i = 0; i < count; i++) {
+            Vector3 prev = points[i];
+            float len = 0f;
+            for (int s = 1; s <= SAMPLES; s++) {
+                Vector3 p = Span(points, i, (float)s / SAMPLES);
+                len += (p - prev).magnitude;
+                prev = p;
+            }
+            lengths[i] = len;
+            total += len;
+        }
+        if (total <= 0f) {
+            return points[0];
+        }
+
+        float d = Mathf.Repeat(distance, total);
+        for (int i = 0; i < count; i++) {
+            if ((d > lengths[i]) && (i < count - 1)) {
+                d -= lengths[i];
+                continue;
+            }
+
+            // Walk the samples of this span and interpolate the parameter between two of them.
+            Vector3 prev = points[i];
+            for (int s = 1; s <= SAMPLES; s++) {
+                Vector3 p = Span(points, i, (float)s / SAMPLES);
+                float step = (p - prev).magnitude;
+                if ((d <= step) || (s == SAMPLES)) {
+                    float f = step > 0f ? Mathf.Clamp01(d / step) : 0f;
+                    return Span(points, i, (s - 1 + f) / SAMPLES);
+                }
+                d -= step;
+                prev = p;
+            }
+        }
+        return points[0];
+    }
+
+    // Uniform Catmull-Rom span from points[i] to points[i + 1] (wrapping), at t in 0..1.
+    static Vector3 Span(Vector3[] points, int i, float t)
+    {
+        int n = points.Length;
+        Vector3 p0 = points[(i - 1 + n) % n];
+        Vector3 p1 = points[i];
+        Vector3 p2 = points[(i + 1) % n];
+        Vector3 p3 = points[(i + 2) % n];
+        float t2 = t * t;
+        float t3 = t2 * t;
+        return 0.5f * ((2f * p1)
+            + (p2 - p0) * t
+            + (2f * p0 - 5f * p1 + 4f * p2 - p3) * t2
+            + (3f * p1 - p0 - 3f * p2 + p3) * t3);
+    }
+}

@@ -1,0 +1,5 @@
+// Stand-in for the DentedPixel tweening package's namespace, which the scripts only import.
+namespace DentedPixel
+{
+    internal static class NamespaceMarker { }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's UnityEngine.UI namespace, which the scripts only import.
+namespace UnityEngine.UI
+{
+    internal static class NamespaceMarker { }
+}

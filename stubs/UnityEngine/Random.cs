@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.Random.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random generator = new System.Random();
+
+        public static void InitState(int seed) { generator = new System.Random(seed); }
+
+        /// <summary>From 0 to 1.</summary>
+        public static float value { get { return (float)generator.NextDouble(); } }
+
+        /// <summary>An int from min up to max, max excluded.</summary>
+        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
+
+        public static float Range(float min, float max) { return min + (max - min) * value; }
+    }
+}

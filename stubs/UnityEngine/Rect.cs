@@ -1,0 +1,20 @@
+// Stand-in for Unity's Rect: a position and size struct.
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x; this.y = y; this.width = width; this.height = height;
+        }
+
+        public float x { get; set; }
+        public float y { get; set; }
+        public float width { get; set; }
+        public float height { get; set; }
+
+        public override string ToString() =>
+            string.Format(System.Globalization.CultureInfo.InvariantCulture,
+                "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for 2D Toolkit's camera (tk2dCamera): the current instance and its screen camera.
+using UnityEngine;
+
+public class tk2dCamera : MonoBehaviour
+{
+    public static tk2dCamera Instance;
+
+    public Camera ScreenCamera
+    {
+        get
+        {
+            Camera cam = GetComponent<Camera>();
+            if (cam == null)
+                cam = gameObject.AddComponent<Camera>();
+            return cam;
+        }
+    }
+
+    void Awake()
+    {
+        Instance = this;
+        if (GetComponent<Camera>() == null)
+            gameObject.AddComponent<Camera>();
+    }
+
+    void OnEnable()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (ReferenceEquals(Instance, this))
+            Instance = null;
+    }
+}

@@ -1,0 +1,32 @@
+// Stand-in for 2D Toolkit's UI text input (tk2dUITextInput): text set by code silently, typing fires OnTextChange.
+using UnityEngine;
+
+public class tk2dUITextInput : MonoBehaviour
+{
+    [SerializeField] string text = string.Empty;
+
+    public event System.Action<tk2dUITextInput> OnTextChange;
+
+    /// <summary>True after InputSelected (the field has the keyboard focus).</summary>
+    [System.NonSerialized] public bool IsFocus;
+
+    /// <summary>Setting the text from code does not fire OnTextChange.</summary>
+    public string Text
+    {
+        get { return text ?? string.Empty; }
+        set { text = value ?? string.Empty; }
+    }
+
+    public void InputSelected()
+    {
+        IsFocus = true;
+    }
+
+    /// <summary>Host: the user's typing leaves the field holding newText; fires OnTextChange.</summary>
+    public void TypeText(string newText)
+    {
+        Text = newText;
+        if (OnTextChange != null)
+            OnTextChange(this);
+    }
+}
