@@ -48,6 +48,9 @@ namespace UnityEngine
             SceneManager.ResetListeners();
             Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll(); Physics.Reset(); Screen.Reset(); Application.Reset();
             Resources.Reset(); GUI.color = Color.white; AudioListener.volume = 1f;
+            UnityEngine.Purchasing.StandInStore.ResetStandIn(); UnityEngine.Advertisements.Advertisement.ResetStandIn();
+            XiaomiAds.XiaomiAdService.ResetStandIn(); SRDebug.ResetStandIn(); PreviewLabs.PlayerPrefs.ResetStandIn();
+            Social.ResetStandIn(); RemoteSettings.ResetStandIn(); tk2dSystem.CurrentPlatform = string.Empty;
             activeScene = firstScene;
             SceneIndex(firstScene);
         }
