@@ -6,8 +6,9 @@ using UnityEngine;
 /// </summary>
 public class SplineComponent : MonoBehaviour
 {
-    // Samples per span used to measure its length.
-    const int SAMPLES = 16;
+    // Samples per span used to measure its length. The parameter is interpolated linearly inside one
+    // sample, so the samples must be short for the distance to match the path (16 left a 4% error).
+    const int SAMPLES = 128;
 
     public SplineComponent() { }
 
