@@ -116,8 +116,8 @@ public class TrialManager : MonoBehaviour
     }
     public static void DisableAllLevels()
     {
-        // Clears keys for scenes 1 through 144.
-        for (int i = 1; i < 145; i++) {
+        // Clears keys for scenes 1 through 145, all that EnableAllLevels can set.
+        for (int i = 1; i <= 145; i++) {
             PreviewLabs.PlayerPrefs.DeleteKey (@"Scene" + i + "Enabled");
             PreviewLabs.PlayerPrefs.DeleteKey (@"Scene" + i + "Almaz");
             PreviewLabs.PlayerPrefs.DeleteKey (@"Scene" + i + "Kubok");
