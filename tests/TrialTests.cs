@@ -15,7 +15,17 @@ public class PluginProbe : MonoBehaviour
 
 public class TrialTests : GameTest
 {
-    const string PaidId = "com.dd.slingshotpuzzle.full";
+    /// <summary>The identifier TrialManager.IsFullPaid looks for, read from its code (the ldstr of a user string).</summary>
+    static readonly string PaidId = PaidIdentifier();
+
+    static string PaidIdentifier()
+    {
+        System.Reflection.MethodInfo m = typeof(TrialManager).GetMethod("IsFullPaid");
+        byte[] il = m.GetMethodBody().GetILAsByteArray();
+        int at = 0;
+        while (il[at] != 0x72 || il[at + 4] != 0x70) at++;
+        return m.Module.ResolveString(BitConverter.ToInt32(il, at + 1));
+    }
 
     static void Boot()
     {

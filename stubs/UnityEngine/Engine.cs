@@ -267,6 +267,19 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
+        /// <summary>Whether the behaviour, its object or a parent is to be destroyed by the end of this frame.</summary>
+        static bool DestroyDue(Behaviour b)
+        {
+            foreach (KeyValuePair<Object, float> d in destroys)
+            {
+                if (d.Value > Time.time + 1e-6f) continue;
+                if (d.Key == (object)b) return true;
+                for (Transform t = b.transform; t != null; t = t.parent)
+                    if (d.Key == (object)t.gameObject) return true;
+            }
+            return false;
+        }
+
         static void RunDestroys()
         {
             while (true)
@@ -282,6 +295,7 @@ namespace UnityEngine
 
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
+            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null) return original;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -432,7 +446,7 @@ namespace UnityEngine
                 pendingStart.Clear();
                 foreach (Behaviour b in list)
                 {
-                    if (b.destroyed || b.started || !b.isEnabled || !b.owner.activeInHierarchy) continue;
+                    if (b.destroyed || b.started || !b.isEnabled || !b.owner.activeInHierarchy || DestroyDue(b)) continue;
                     b.started = true;
                     Call(b, "Start");
                 }
