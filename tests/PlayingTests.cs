@@ -155,9 +155,11 @@ public class PlayingTests : GameTest
         Rigidbody ball = Body(Balls()[0]);
         Near(launcher.transform.up * 1500 * (0.1f + 0.9f * (15 - index) / 15f), ball.velocity, 0.1f);
 
+        Go(0.5f);
+        Assert.Equal(20, mech.GetSprite());
         Press("BUTTON_B");
         Assert.Single(Balls());
-        Go(1.2f);
+        Go(0.7f);
         Press("BUTTON_B");
         Assert.Equal(2, Balls().Length);
     }
@@ -254,6 +256,163 @@ public class PlayingTests : GameTest
         Assert.Null(menu.Find("Almaz3"));
         Assert.Equal(new[] { "win", "win_kubok", "win_crystal_1", "win_crystal_2" }, heard.Where(s => s.StartsWith("win")));
         Assert.Equal(100.0 / 18, Social.ReportedProgress["Stage1"], 6);
+    }
+
+    // ----- the rules they rest on -----
+
+    [Fact]
+    public void ReleaseOnTheButtonOrAShortPullDoesNotFireAndTheLastLifeGreysTheLauncher()
+    {
+        livesAtStart = 1;
+        Open();
+        Touch(0, -50, TouchPhase.Began);
+        Touch(0, -100, TouchPhase.Ended);
+        Touch(0, -50, TouchPhase.Began);
+        Touch(100, 0, TouchPhase.Ended);
+        Assert.Empty(Balls());
+        Assert.Equal(1, lives.iLives);
+        Shoot();
+        Assert.Equal(new Color(0.75f, 0.75f, 0.75f), mech.GetComponent<tk2dSprite>().color);
+        Go(1f);
+        Shoot();
+        Assert.Single(Balls());
+    }
+
+    [Fact]
+    public void TurningWaitsForTheRotateDelayWhileTheAimTurnsFromGreenToOrange()
+    {
+        Open();
+        Touch(300, 0, TouchPhase.Stationary, 60);
+        Quaternion aimed = launcher.transform.rotation;
+        Touch(300, 150, TouchPhase.Stationary, 12);
+        Assert.True(aimed == launcher.transform.rotation);
+        Color c = GameObject.Find("pathPoint").GetComponent<tk2dSprite>().color;
+        Near(new Vector3(0.4745f, 0.609f, 0.0415f), new Vector3(c.r, c.g, c.b));
+        Touch(300, 150, TouchPhase.Stationary, 15);
+        Assert.False(aimed == launcher.transform.rotation);
+    }
+
+    [Fact]
+    public void GamepadYLowersThePowerAndReleasingAFiresAtTheIndexReached()
+    {
+        Input.SetJoystickNames("Gamepad");
+        Open();
+        Go(1.2f);
+        Press("BUTTON_X", 30);
+        int low = mech.GetSprite();
+        Go(0.2f);
+        Press("BUTTON_Y", 13);
+        Assert.Equal(low + 2, mech.GetSprite());
+        Go(0.2f);
+        Press("BUTTON_A", 13);
+        Assert.Equal(1500 * (0.1f + 0.9f * (15 - low) / 15f), Body(Balls().Single()).velocity.magnitude, 1);
+    }
+
+    [Fact]
+    public void BallSpeedIsCappedItsTurnIsLimitedAndOnlySlowBallsAreDampedOrStopped()
+    {
+        Open();
+        Shoot();
+        Rigidbody ball = Body(Balls()[0]);
+        ball.velocity = new Vector3(1450, 0, 0);
+        Go(1 / 60f);
+        Assert.Equal(1400, ball.velocity.magnitude, 2);
+        Assert.InRange(Quaternion.Angle(Quaternion.identity, ball.transform.rotation), 3f, 4.3f);
+        float[] speeds = { 150, 50, 25 }, after = { 150, 50 * Mathf.Pow(0.999f, 20), 0 };
+        for (int i = 0; i < 3; i++)
+        {
+            ball.velocity = new Vector3(speeds[i], 0, 0);
+            Engine.Step(0.02f);
+            Assert.Equal(after[i], ball.velocity.x, 2);
+        }
+    }
+
+    [Fact]
+    public void TracksStartOnLeavingTheStarterAndHitsPlayTheirSounds()
+    {
+        Open();
+        Shoot();
+        Shoot();
+        GameObject ball = Balls()[0];
+        Go(0.3f);
+        ball.SendMessage("OnTriggerExit", starter.GetComponent<Collider>());
+        Go(0.2f);
+        float[] alphas = Object.FindObjectsOfType<tk2dSprite>().Where(s => s.name == "Track(Clone)").Select(s => s.color.a).ToArray();
+        Assert.InRange(alphas.Length, 3, 5);
+        Assert.Equal(new[] { 1f, 0.9f }, alphas.Take(2).Select(a => (float)System.Math.Round(a, 3)));
+
+        ball.SendMessage("OnCollisionEnter", new Collision(Box("WoodenHit", 900, 0, 9, 9).GetComponent<Collider>()));
+        Assert.Equal(600 / 1400f, ball.GetComponent<AudioSource>().volume, 3);
+        for (int i = 0; i < 2; i++) ball.SendMessage("OnCollisionEnter", new Collision(Balls()[1].GetComponent<Collider>()));
+        Go(1 / 60f);
+        Assert.Single(heard, "BallHitWood");
+        Assert.Single(heard, "BallHitBallSound");
+    }
+
+    [Fact]
+    public void DeadBallsFadeAndGoAndOnlyTheLastLifeWithNoMovingBallRestarts()
+    {
+        Open();
+        Lives old = lives;
+        Shoot();
+        GameObject dead = Balls()[0];
+        dead.SendMessage("SetDead");
+        Assert.Equal("DeadBall", dead.name);
+        Assert.Equal(LayerMask.NameToLayer("HolePhysics"), dead.layer);
+        Go(0.6f);
+        tk2dSprite sprite = dead.GetComponent<tk2dSprite>();
+        Assert.Equal(new[] { 0f, 0.85f }, new[] { sprite.color.a, sprite.scale.x });
+        Shoot();
+        Shoot();
+        GameObject.Find("Ball(Clone)").SendMessage("SetDead");
+        Go(1.5f);
+        Assert.True(dead == null);
+        GameObject.Find("Ball(Clone)").SendMessage("IsGameOverAfterCannonShoot");
+        Go(1.9f);
+        Assert.True(old != null);
+        Go(0.2f);
+        Assert.True(old == null);
+    }
+
+    [Fact]
+    public void RestartWaitsHalfASecondNotWhileDisabledAndExitGoesToTheLevelsStage()
+    {
+        System.Action exit = () => Box("buttonExitFromGame", -300, 100, 60, 60).AddComponent<buttonExitFromGame>();
+        Open(exit);
+        Lives old = lives;
+        Tap(-300, 300);
+        GameObject.Find("buttonRestart").SendMessage("SetDisabled");
+        Go(0.5f);
+        Tap(-300, 300);
+        Assert.True(old != null);
+        GameObject.Find("buttonRestart").SendMessage("SetEnabled");
+        Press("BUTTON_START");
+        Assert.True(old == null);
+        foreach (string[] pair in new[] { new[] { "Scene20", "Stage2" }, new[] { "Scene130", "Stage8" } })
+        {
+            Engine.LoadScene(pair[0], () => { Level(); exit(); });
+            Tap(-300, 100);
+            Assert.Equal(pair[1], SceneManager.GetActiveScene().name);
+        }
+    }
+
+    [Fact]
+    public void ResultsKeepAPerfectRecordHideMissedGemsAndReportEachStage()
+    {
+        foreach (string key in new[] { "Scene5Kubok", "Scene19Kubok", "Scene36Kubok" }) Prefs.SetInt(key, 1);
+        Prefs.SetInt("Scene5Almaz", 3);
+        Open(Hole);
+        for (int i = 0; i < 3; i++) Make("Gem").tag = "Almaz";
+        Shoot();
+        Shoot();
+        Stop(Balls()[0]);
+        Go(3f);
+        Transform menu = GameObject.Find("StatMenu(Clone)").transform;
+        Assert.Equal(Id("mKubok2"), menu.Find("Kubok").GetComponent<tk2dSprite>().spriteId);
+        Assert.Equal(new[] { 1, 3 }, new[] { Prefs.GetInt("Scene5Kubok"), Prefs.GetInt("Scene5Almaz") });
+        Assert.Equal(1, menu.childCount);
+        Assert.DoesNotContain(heard, s => s.StartsWith("win_crystal"));
+        Assert.Equal(new[] { 100.0 / 18, 200.0 / 18, 0 }, new[] { "Stage1", "Stage2", "Stage8" }.Select(s => Social.ReportedProgress[s]));
     }
 
     void Hole()
