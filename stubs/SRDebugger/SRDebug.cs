@@ -45,12 +45,6 @@ namespace SRDebugger
             UnityEngine.Debug.Log("SRDebugger stand-in: debug panel shown");
         }
 
-        /// <summary>For the host: closes the panel.</summary>
-        public void HideDebugPanel()
-        {
-            IsDebugPanelVisible = false;
-        }
-
         /// <summary>An entry with the same title in the same category is replaced.</summary>
         public void AddSystemInfo(InfoEntry entry, string category = "Default")
         {

@@ -26,7 +26,6 @@ namespace UnityEngine
         public static string unityVersion { get { return "stand-in"; } }
         public static int targetFrameRate { get; set; }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static bool isEditor { get { return false; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         /// <summary>Where the game keeps its files; the host may point it elsewhere (tests use a temporary folder).</summary>
         public static string persistentDataPath
@@ -60,7 +59,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen

@@ -20,7 +20,6 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public bool ignoreListenerVolume;
-        public bool playOnAwake;
         [System.NonSerialized] float startedAt = -1f;
 
         /// <summary>Playing from Play until the clip's length has passed, or for good when looping.</summary>

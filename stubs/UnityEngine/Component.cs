@@ -52,17 +52,11 @@ namespace UnityEngine
                 if (live) Engine.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -96,6 +90,4 @@ namespace UnityEngine
     public sealed class SerializeField : Attribute { }
 
     public enum Space { World, Self }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

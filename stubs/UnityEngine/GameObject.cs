@@ -116,7 +116,5 @@ namespace UnityEngine
         {
             return Engine.SceneObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
         }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
     }
 }

@@ -71,11 +71,7 @@ namespace UnityEngine
 
         public static int touchCount { get { return currentTouches.Length; } }
 
-        public static Touch GetTouch(int index) { return currentTouches[index]; }
-
         public static bool GetKey(KeyCode key) { return held.Contains("key:" + key); }
-
-        public static bool GetKeyDown(KeyCode key) { return Down("key:" + key); }
 
         public static bool GetKeyUp(KeyCode key) { return Up("key:" + key); }
 
@@ -85,13 +81,7 @@ namespace UnityEngine
 
         public static bool GetButtonUp(string buttonName) { return Up("button:" + buttonName); }
 
-        public static bool GetMouseButton(int button) { return held.Contains("mouse:" + button); }
-
-        public static bool GetMouseButtonDown(int button) { return Down("mouse:" + button); }
-
         public static bool GetMouseButtonUp(int button) { return Up("mouse:" + button); }
-
-        public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
 
         public static float GetAxisRaw(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public float mass = 1f;
         public bool isKinematic;
-        public bool useGravity;
         [NonSerialized] internal bool sleeping;
 
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -30,8 +29,6 @@ namespace UnityEngine
         }
 
         public void WakeUp() { sleeping = false; }
-
-        public void Sleep() { sleeping = true; }
 
         public bool IsSleeping() { return sleeping; }
     }
@@ -144,7 +141,6 @@ namespace UnityEngine
 
         public Collider collider { get; }
         public ContactPoint[] contacts { get; }
-        public Vector3 relativeVelocity { get; set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }

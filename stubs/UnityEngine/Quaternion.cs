@@ -101,8 +101,6 @@ namespace UnityEngine
                                              a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
-
         static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
         {
             a = Normalized(a);

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
 
-        public static void InitState(int seed) { generator = new System.Random(seed); }
-
         /// <summary>From 0 to 1.</summary>
         public static float value { get { return (float)generator.NextDouble(); } }
 

@@ -99,7 +99,5 @@ namespace UnityEngine
         }
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-
-        public void Translate(Vector3 translation) { position += rotation * translation; }
     }
 }

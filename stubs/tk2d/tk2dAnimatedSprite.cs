@@ -34,7 +34,6 @@ public class tk2dAnimatedSprite : tk2dSprite
     [NonSerialized] bool playing;
 
     public tk2dSpriteAnimationClip CurrentClip { get { return currentClip; } }
-    public bool IsPlaying { get { return playing; } }
 
     public static int GetClipIdByName(string name)
     {

@@ -48,9 +48,6 @@ public class tk2dBaseSprite : MonoBehaviour
     public SpriteAction SetScale(float target, float speed) { return AddAction(ActionKind.Scale, target, speed); }
     public SpriteAction SetLightness(float target, float speed) { return AddAction(ActionKind.Lightness, target, speed); }
 
-    /// <summary>Actions not yet finished (for a host to read).</summary>
-    public int RunningActionCount { get { return actions.Count; } }
-
     SpriteAction AddAction(ActionKind kind, float target, float speed)
     {
         // A new change of the same value replaces an older one, so opposite fades never fight.
