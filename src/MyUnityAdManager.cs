@@ -10,10 +10,6 @@ public class MyUnityAdManager : MyAdManager
 
     public static string placementId = "video";
 
-    public int chance = 1;
-    public float showDelay = 180.0f;
-    public float retryDelay = 30.0f;
-
     public static MyUnityAdManager Instance
     {
         get
@@ -34,35 +30,27 @@ public class MyUnityAdManager : MyAdManager
         Advertisement.Initialize(TrialManager.UnityAd, false);
     }
 
-    public void CashAds()
+    public override void CashAds()
     {
         Debug.Log("Unity ads: load " + placementId);
         Advertisement.Load(placementId);
     }
 
-    /// <summary>
-    /// Until Unity Ads is initialised this source is left out of the draw.
-    /// </summary>
-    public override int GetChance()
+    protected override bool IsInitialized()
     {
-        return Advertisement.isInitialized ? chance : 0;
+        return Advertisement.isInitialized;
     }
 
-    public override float SafeShowAds()
+    protected override bool IsReady()
     {
-        if (Advertisement.IsReady(placementId))
-        {
-            Debug.Log("Unity ads: show " + placementId);
-            ShowOptions options = new ShowOptions();
-            options.resultCallback = OnShowResult;
-            Advertisement.Show(placementId, options);
-            return showDelay;
-        }
+        return Advertisement.IsReady(placementId);
+    }
 
-        // Nothing ready: cache one and try again soon.
-        Debug.Log("Unity ads: not ready");
-        CashAds();
-        return retryDelay;
+    protected override void Show()
+    {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = OnShowResult;
+        Advertisement.Show(placementId, options);
     }
 
     void OnShowResult(ShowResult result)

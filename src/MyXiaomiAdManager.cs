@@ -11,10 +11,6 @@ public class MyXiaomiAdManager : MyAdManager
 
     public static string XiaomiAdAppId = "XIAOMI_AD_APP_ID";
 
-    public int chance = 1;
-    public float showDelay = 180.0f;
-    public float retryDelay = 30.0f;
-
     public static MyXiaomiAdManager Instance
     {
         get
@@ -35,33 +31,25 @@ public class MyXiaomiAdManager : MyAdManager
         XiaomiAdService.Init(XiaomiAdAppId);
     }
 
-    public void CashAds()
+    public override void CashAds()
     {
         Debug.Log("Xiaomi ads: load");
         XiaomiAdService.Load();
     }
 
-    /// <summary>
-    /// Until the service is initialised this source is left out of the draw.
-    /// </summary>
-    public override int GetChance()
+    protected override bool IsInitialized()
     {
-        return XiaomiAdService.IsInitialized ? chance : 0;
+        return XiaomiAdService.IsInitialized;
     }
 
-    public override float SafeShowAds()
+    protected override bool IsReady()
     {
-        if (XiaomiAdService.IsReady)
-        {
-            Debug.Log("Xiaomi ads: show");
-            XiaomiAdService.Show(OnShowDone);
-            return showDelay;
-        }
+        return XiaomiAdService.IsReady;
+    }
 
-        // Nothing ready: cache one and try again soon.
-        Debug.Log("Xiaomi ads: not ready");
-        CashAds();
-        return retryDelay;
+    protected override void Show()
+    {
+        XiaomiAdService.Show(OnShowDone);
     }
 
     void OnShowDone(bool shown)
