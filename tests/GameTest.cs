@@ -56,6 +56,23 @@ public abstract class GameTest : IDisposable
         return go;
     }
 
+    /// <summary>A scene object with the given components, made a child of parent (keeping its world position).</summary>
+    protected static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        GameObject go = Make(name, components);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    /// <summary>Holds an input for one frame and lets it go in the next.</summary>
+    protected static void Hold(Action<bool> set)
+    {
+        set(true);
+        Engine.Step();
+        set(false);
+        Engine.Step();
+    }
+
     protected static void Frames(int count)
     {
         for (int i = 0; i < count; i++) Engine.Step();

@@ -34,8 +34,6 @@ public class HazardTests : GameTest
     static void Sound(GameObject go) => Get<AudioSource>(go).clip = Resources.Load<AudioClip>("Sounds/win");
     static void Near(Vector3 expected, Vector3 actual) => True((expected - actual).magnitude < 0.05f, actual.ToString());
     static bool Ignored(GameObject a, GameObject b) => Physics.GetIgnoreCollision(C(a), C(b));
-    static GameObject Child(GameObject parent, string name, params System.Type[] components)
-    { var go = Make(name, components); go.transform.parent = parent.transform; return go; }
 
     [Fact]
     public void LaserStretchesToTheBallAndKillsIt()

@@ -12,13 +12,6 @@ using Prefs = PreviewLabs.PlayerPrefs;
 public class MenuTests : GameTest
 {
     public MenuTests() : base("MainMenu") { }
-    static GameObject Child(GameObject parent, string name, params Type[] types)
-    {
-        GameObject go = Make(name, types);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
     static T Get<T>(GameObject go, string path = null) => (path == null ? go.transform : go.transform.Find(path)).GetComponent<T>();
 
     static GameObject At(GameObject go, float x, float y, float size = 0)
@@ -42,7 +35,6 @@ public class MenuTests : GameTest
         Touch(TouchPhase.Ended, toX, 768);
     }
 
-    static void Hold(Action<bool> set) { set(true); Engine.Step(); set(false); Engine.Step(); }
     static void Key(KeyCode key) => Hold(v => Input.SetKey(key, v));
     static string Text(GameObject go, string path = null) => Get<TextMeshPro>(go, path).text;
     static void Save(params (string, int)[] values) { foreach (var (key, v) in values) Prefs.SetInt("Scene" + key, v); }

@@ -21,7 +21,6 @@ public class OptionsTests : GameTest
     static void Press(string name) => GameObject.Find(name).SendMessage("OnButtonPressed");
     static int HelpOff => PlayerPrefs.GetInt("HelpDisabled");
 
-    static void Hold(System.Action<bool> set) { set(true); Engine.Step(); set(false); Engine.Step(); }
     static void Escape() => Hold(on => Input.SetKey(KeyCode.Escape, on));
     static void PadA() => Hold(on => Input.SetButton("BUTTON_A", on));
     static void Axis(float x) { Input.SetAxis("Horizontal", x); Engine.Step(); Input.SetAxis("Horizontal", 0); Engine.Step(); }

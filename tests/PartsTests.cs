@@ -33,7 +33,8 @@ public class PartsTests : GameTest
         return go;
     }
 
-    static GameObject Child(GameObject parent, string name, params Type[] components)
+    // Unlike GameTest.Child, the part keeps its local position under the parent.
+    static new GameObject Child(GameObject parent, string name, params Type[] components)
     {
         var go = Part(name, components);
         go.transform.SetParent(parent.transform, false);

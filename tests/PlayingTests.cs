@@ -57,13 +57,6 @@ public class PlayingTests : GameTest
         return g;
     }
 
-    static GameObject Child(GameObject parent, string name, params System.Type[] types)
-    {
-        GameObject c = Make(name, types);
-        c.transform.parent = parent.transform;
-        return c;
-    }
-
     /// <summary>Steps frames, noting every sound that starts.</summary>
     void Go(float seconds)
     {

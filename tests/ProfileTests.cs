@@ -205,13 +205,6 @@ public class ProfileTests : GameTest
         for (int i = 0; i < pairs.Length; i += 2) c.GetType().GetField((string)pairs[i]).SetValue(c, pairs[i + 1]);
     }
 
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        GameObject go = Make(name, components);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
     static T Add<T>(GameObject parent, string name, bool active = true) where T : Component
     {
         GameObject go = Child(parent, name, typeof(T));

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, Type, bool), MethodInfo> methods = new Dictionary<(Type, string, Type, bool), MethodInfo>();
         internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         internal static readonly List<string> sceneNames = new List<string>();
         static int buildingPrefab;
@@ -379,7 +379,7 @@ namespace UnityEngine
 
         static MethodInfo FindMethod(Type type, string name, object value, bool hasArg)
         {
-            string key = type.FullName + ":" + name + ":" + (hasArg ? (value == null ? "null" : value.GetType().FullName) : "-");
+            (Type, string, Type, bool) key = (type, name, value == null ? null : value.GetType(), hasArg);
             if (methods.TryGetValue(key, out MethodInfo cached)) return cached;
             MethodInfo found = null;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)

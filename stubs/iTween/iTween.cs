@@ -94,22 +94,18 @@ public class iTween : MonoBehaviour
         {
             case Kind.Move:
                 from = transform.position;
-                object p = Get(args, "position");
-                if (p is Transform) to = ((Transform)p).position;
-                else if (p is Vector3) to = (Vector3)p;
-                else if (p is Vector2) to = new Vector3(((Vector2)p).x, ((Vector2)p).y, from.z);
-                else to = from;
-                distance = Length(to.x - from.x, to.y - from.y, to.z - from.z);
+                to = (Vector3)Get(args, "position");
+                distance = (to - from).magnitude;
                 break;
             case Kind.Rotate:
                 fromRotation = transform.localRotation;
                 rotateDegrees = new Vector3(GetFloat(args, "x", 0) * 360f, GetFloat(args, "y", 0) * 360f, GetFloat(args, "z", 0) * 360f);
-                distance = Length(rotateDegrees.x, rotateDegrees.y, rotateDegrees.z);
+                distance = rotateDegrees.magnitude;
                 break;
             default:
                 from = transform.localScale;
                 to = new Vector3(from.x * GetFloat(args, "x", 1), from.y * GetFloat(args, "y", 1), from.z * GetFloat(args, "z", 1));
-                distance = Length(to.x - from.x, to.y - from.y, to.z - from.z);
+                distance = (to - from).magnitude;
                 break;
         }
         if (Get(args, "time") != null)
@@ -139,15 +135,10 @@ public class iTween : MonoBehaviour
         }
     }
 
+    // The end value exactly at the end, as the tween sets it.
     static Vector3 Lerp(Vector3 a, Vector3 b, float t)
     {
-        if (t >= 1) return b;
-        return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-    }
-
-    static float Length(float x, float y, float z)
-    {
-        return (float)Math.Sqrt(x * x + y * y + z * z);
+        return t >= 1 ? b : Vector3.Lerp(a, b, t);
     }
 
     static float Ease(string type, float t)
@@ -170,14 +161,10 @@ public class iTween : MonoBehaviour
         }
     }
 
+    // Hash makes the table ignore the keys' case.
     static object Get(Hashtable args, string key)
     {
-        if (args.ContainsKey(key))
-            return args[key];
-        foreach (DictionaryEntry entry in args)
-            if (entry.Key is string && string.Equals((string)entry.Key, key, StringComparison.OrdinalIgnoreCase))
-                return entry.Value;
-        return null;
+        return args[key];
     }
 
     static float GetFloat(Hashtable args, string key, float fallback)

@@ -1,7 +1,6 @@
 // Stand-in for 2D Toolkit's animated sprite (tk2dAnimatedSprite) and its clip / frame types:
 // Play(clip) ends after a short fixed time, firing the event and completion delegates.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class tk2dSpriteAnimationClip
@@ -26,7 +25,8 @@ public class tk2dAnimatedSprite : tk2dSprite
     [NonSerialized] public AnimationCompleteDelegate animationCompleteDelegate;
     [NonSerialized] public AnimationEventDelegate animationEventDelegate;
 
-    static readonly Dictionary<string, int> clipIds = new Dictionary<string, int>();
+    // Clip ids are handed out per name the same way as sprite ids.
+    static readonly tk2dSpriteCollectionData clipIds = new tk2dSpriteCollectionData();
 
     [NonSerialized] tk2dSpriteAnimationClip currentClip;
     [NonSerialized] int currentClipId = -1;
@@ -35,32 +35,12 @@ public class tk2dAnimatedSprite : tk2dSprite
 
     public tk2dSpriteAnimationClip CurrentClip { get { return currentClip; } }
 
-    public static int GetClipIdByName(string name)
-    {
-        string key = name ?? string.Empty;
-        lock (clipIds)
-        {
-            int id;
-            if (!clipIds.TryGetValue(key, out id))
-            {
-                id = clipIds.Count;
-                clipIds.Add(key, id);
-            }
-            return id;
-        }
-    }
-
     public void Play(string clipName)
     {
         currentClip = new tk2dSpriteAnimationClip { name = clipName };
-        currentClipId = GetClipIdByName(clipName);
+        currentClipId = clipIds.GetSpriteIdByName(clipName);
         clipTime = 0;
         playing = true;
-    }
-
-    public void Stop()
-    {
-        playing = false;
     }
 
     protected override void Update()

@@ -5,15 +5,10 @@ public class tk2dCamera : MonoBehaviour
 {
     public static tk2dCamera Instance;
 
+    /// <summary>The Camera on this object, added in Awake when missing.</summary>
     public Camera ScreenCamera
     {
-        get
-        {
-            Camera cam = GetComponent<Camera>();
-            if (cam == null)
-                cam = gameObject.AddComponent<Camera>();
-            return cam;
-        }
+        get { return GetComponent<Camera>(); }
     }
 
     void Awake()

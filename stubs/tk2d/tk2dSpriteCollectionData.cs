@@ -12,15 +12,12 @@ public class tk2dSpriteCollectionData
     public int GetSpriteIdByName(string name)
     {
         string key = name ?? string.Empty;
-        lock (ids)
+        int id;
+        if (!ids.TryGetValue(key, out id))
         {
-            int id;
-            if (!ids.TryGetValue(key, out id))
-            {
-                id = ids.Count;
-                ids.Add(key, id);
-            }
-            return id;
+            id = ids.Count;
+            ids.Add(key, id);
         }
+        return id;
     }
 }

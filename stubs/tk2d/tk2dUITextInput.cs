@@ -7,9 +7,6 @@ public class tk2dUITextInput : MonoBehaviour
 
     public event System.Action<tk2dUITextInput> OnTextChange;
 
-    /// <summary>True after InputSelected (the field has the keyboard focus).</summary>
-    [System.NonSerialized] public bool IsFocus;
-
     /// <summary>Setting the text from code does not fire OnTextChange.</summary>
     public string Text
     {
@@ -17,9 +14,9 @@ public class tk2dUITextInput : MonoBehaviour
         set { text = value ?? string.Empty; }
     }
 
+    /// <summary>Gives the field the keyboard focus; the host types with TypeText.</summary>
     public void InputSelected()
     {
-        IsFocus = true;
     }
 
     /// <summary>Host: the user's typing leaves the field holding newText; fires OnTextChange.</summary>
