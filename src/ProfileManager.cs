@@ -122,8 +122,8 @@ public class ProfileManager : MonoBehaviour {
 
 	public static string GetCurrentProfileFolder(){
 
-		// Reads "Profile", not the "profileName" key used by the list box.
-		string l_currentProfile = PlayerPrefs.GetString ("Profile");
+		// The current profile is stored under "profileName", the key the list box reads.
+		string l_currentProfile = PlayerPrefs.GetString ("profileName");
 
 		return GetProfileFolder (l_currentProfile);
 

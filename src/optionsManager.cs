@@ -49,8 +49,8 @@ public class optionsManager : MonoBehaviour {
 				fullscreen.IsOn = false;
 		}
 
-		// A missing key reads as 1, so the toggle starts on.
-		if(PlayerPrefs.GetInt("HelpDisabled", 1) == 1)
+		// A missing key reads as 0 (help shown), as everywhere else, so the toggle starts off.
+		if(PlayerPrefs.GetInt("HelpDisabled", 0) == 1)
 		   help.IsOn = true;
 		else
 		   help.IsOn = false;

@@ -76,6 +76,16 @@ public class OptionsTests : GameTest
     }
 
     [Fact]
+    public void FirstRunOptionsLeaveHelpShownAtTheNextLevelStart()
+    {
+        Engine.RegisterPrefab("OptionsMenu", OptionsPrefab());
+        DebugButton(null);
+        Assert.False(OpenOptions().help.IsOn);
+        DebugButton(HelpPrefab());
+        Assert.True(Exists("HelpNotepad(Clone)"));
+    }
+
+    [Fact]
     public void DebugMenuOpensOptionsOnlyWhenAllowedAndOpenMenusBlockIt()
     {
         Engine.RegisterPrefab("OptionsMenu", Engine.Prefab("OptionsMenu"));

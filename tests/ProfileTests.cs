@@ -121,6 +121,7 @@ public class ProfileTests : GameTest
         Button("Dave").Click();
         Assert.Equal("Dave", username.text);
         Assert.Equal("Dave", PlayerPrefs.GetString("profileName"));
+        Assert.Equal(dataPath + "/Dave", ProfileManager.GetCurrentProfileFolder());
     }
 
     [Fact]
