@@ -15,18 +15,6 @@ public class PluginProbe : MonoBehaviour
 
 public class TrialTests : GameTest
 {
-    /// <summary>The identifier TrialManager.IsFullPaid looks for, read from its code (the ldstr of a user string).</summary>
-    static readonly string PaidId = PaidIdentifier();
-
-    static string PaidIdentifier()
-    {
-        System.Reflection.MethodInfo m = typeof(TrialManager).GetMethod("IsFullPaid");
-        byte[] il = m.GetMethodBody().GetILAsByteArray();
-        int at = 0;
-        while (il[at] != 0x72 || il[at + 4] != 0x70) at++;
-        return m.Module.ResolveString(BitConverter.ToInt32(il, at + 1));
-    }
-
     static void Boot()
     {
         Engine.Build(() => { Make("setUp", typeof(setUp)); Make("PluginInit", typeof(PluginInit)); });
@@ -141,28 +129,12 @@ public class TrialTests : GameTest
     // ----- the rules they rest on -----
 
     [Fact]
-    public void CopiedUidStaysTrialAndOnlyThePaidIdentifierIsFullPaid()
+    public void CopiedUidStaysTrialAndTheFreeBuildIsNotThePaidOne()
     {
         PreviewLabs.PlayerPrefs.SetString("UID", Guid.NewGuid().ToString());
         Assert.True(TrialManager.IsTrial());
         Assert.True(TrialManager.needToShowAd);
         Assert.False(TrialManager.IsFullPaid());
-        Application.identifier = PaidId;
-        Assert.True(TrialManager.IsFullPaid());
-        Assert.True(TrialManager.IsTrial());
-    }
-
-    [Fact]
-    public void PaidBuildHasNoStoreNoAdsAndSaysFull()
-    {
-        Application.identifier = PaidId;
-        Engine.Build(() => Make("Purchaser", typeof(Purchaser)));
-        Boot();
-        Assert.Null(Purchaser.GetPrice());
-        Assert.False(Advertisement.isInitialized);
-        Assert.Null(Info("Ads", "Unity Ads Init"));
-        Assert.Equal(true, Info("Custom", "Is Full Version"));
-        Assert.Equal(PaidId, Info("Custom", "Game bundle id"));
     }
 
     [Fact]

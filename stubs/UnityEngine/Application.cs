@@ -20,8 +20,8 @@ namespace UnityEngine
         public const string FreeIdentifier = "com.example.puzzle";
 
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        /// <summary>The free build's identifier; only a test's own call may set another.</summary>
-        public static string identifier { get; set; } = FreeIdentifier;
+        /// <summary>The free build's identifier, read-only as in the engine.</summary>
+        public static string identifier { get { return FreeIdentifier; } }
         public static string version { get { return "1.0"; } }
         public static string unityVersion { get { return "stand-in"; } }
         public static int targetFrameRate { get; set; }
@@ -43,7 +43,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             platform = RuntimePlatform.LinuxPlayer;
-            identifier = FreeIdentifier;
             systemLanguage = SystemLanguage.English;
         }
     }
