@@ -31,43 +31,30 @@ public class SplineComponent : MonoBehaviour
             return points[0];
         }
 
-        // Sampled length of every span and of the whole loop.
-        float[] lengths = new float[count];
+        // Length of every sample step of every span, in order around the loop, and of the whole loop.
+        float[] steps = new float[count * SAMPLES];
         float total = 0f;
         for (int i = 0; i < count; i++) {
             Vector3 prev = points[i];
-            float len = 0f;
             for (int s = 1; s <= SAMPLES; s++) {
                 Vector3 p = Span(points, i, (float)s / SAMPLES);
-                len += (p - prev).magnitude;
+                steps[i * SAMPLES + s - 1] = (p - prev).magnitude;
+                total += steps[i * SAMPLES + s - 1];
                 prev = p;
             }
-            lengths[i] = len;
-            total += len;
         }
         if (total <= 0f) {
             return points[0];
         }
 
+        // Walk the steps and interpolate the parameter inside the one that holds the distance.
         float d = Mathf.Repeat(distance, total);
-        for (int i = 0; i < count; i++) {
-            if ((d > lengths[i]) && (i < count - 1)) {
-                d -= lengths[i];
-                continue;
+        for (int k = 0; k < steps.Length; k++) {
+            if ((d <= steps[k]) || (k == steps.Length - 1)) {
+                float f = steps[k] > 0f ? Mathf.Clamp01(d / steps[k]) : 0f;
+                return Span(points, k / SAMPLES, (k % SAMPLES + f) / SAMPLES);
             }
-
-            // Walk the samples of this span and interpolate the parameter between two of them.
-            Vector3 prev = points[i];
-            for (int s = 1; s <= SAMPLES; s++) {
-                Vector3 p = Span(points, i, (float)s / SAMPLES);
-                float step = (p - prev).magnitude;
-                if ((d <= step) || (s == SAMPLES)) {
-                    float f = step > 0f ? Mathf.Clamp01(d / step) : 0f;
-                    return Span(points, i, (s - 1 + f) / SAMPLES);
-                }
-                d -= step;
-                prev = p;
-            }
+            d -= steps[k];
         }
         return points[0];
     }

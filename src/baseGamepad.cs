@@ -83,7 +83,8 @@ public class baseGamepad : MonoBehaviour
             return;
         }
 
-        bool forward = horizontal > 0f;
+        // Backward moves look at the negated order, so both ways take the smallest positive value.
+        int direction = horizontal > 0f ? 1 : -1;
         baseGamepad best = null;
         int bestValue = 0;
 
@@ -97,17 +98,10 @@ public class baseGamepad : MonoBehaviour
             }
 
             // MyCompare orders the candidate against the current selected button.
-            int value = candidate.MyCompare();
-            if (forward) {
-                if ((value > 0) && ((best == null) || (value < bestValue))) {
-                    best = candidate;
-                    bestValue = value;
-                }
-            } else {
-                if ((value < 0) && ((best == null) || (value > bestValue))) {
-                    best = candidate;
-                    bestValue = value;
-                }
+            int value = candidate.MyCompare() * direction;
+            if ((value > 0) && ((best == null) || (value < bestValue))) {
+                best = candidate;
+                bestValue = value;
             }
         }
 

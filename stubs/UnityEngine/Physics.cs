@@ -93,8 +93,7 @@ namespace UnityEngine
                 if (t1 > near)
                 {
                     near = t1;
-                    normal = Vector3.zero;
-                    normal = Set(normal, axis, d > 0 ? -1 : 1);
+                    normal = Set(Vector3.zero, axis, d > 0 ? -1 : 1);
                 }
                 far = Mathf.Min(far, t2);
             }
