@@ -83,7 +83,7 @@ public class CameraScript : MonoBehaviour
             }
         }
         // Reaching 0 ends FadeOut and FadeInOut and reports done.
-        if (alpha <= 0.0f)
+        else if (alpha <= 0.0f)
         {
             alpha = 0.0f;
             state = FadeState.None;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 
@@ -5,6 +6,7 @@ public class FanZone : MonoBehaviour
 {
     public float power = 1.5f;
     public bool myEnabled = true;
+    List<GameObject> ballsInside = new List<GameObject>();
 
     // Use this for initialization
     void Start ()
@@ -21,7 +23,17 @@ public class FanZone : MonoBehaviour
     public void MyEnabled(bool a_value)
     {
         myEnabled = a_value;
-        // A disabled collider gets no trigger callbacks at all.
+        // A disabled collider gets no trigger callbacks at all, so the balls inside leave the wind
+        // here.
+        if (!a_value)
+        {
+            foreach (GameObject ball in ballsInside)
+            {
+                if (ball != null)
+                    ball.SendMessage("SetWind", false);
+            }
+            ballsInside.Clear();
+        }
         GetComponent<Collider>().enabled = a_value;
     }
 
@@ -33,6 +45,7 @@ public class FanZone : MonoBehaviour
             // Enter and exit match by name prefix, but Stay matches by tag, so full handling needs
             // both.
             other.gameObject.SendMessage("SetWind", true);
+            ballsInside.Add(other.gameObject);
         }
     }
 
@@ -43,6 +56,7 @@ public class FanZone : MonoBehaviour
             
 
             other.gameObject.SendMessage("SetWind", false);
+            ballsInside.Remove(other.gameObject);
         }
     }
 

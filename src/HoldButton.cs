@@ -4,6 +4,7 @@ public class HoldButton : MonoBehaviour {
 
 	public GameObject thePrefab;
 	public bool myEnable = false;
+	int ballsOn = 0;
 
 	void Start () 
 	{
@@ -19,7 +20,10 @@ public class HoldButton : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter (Collider other)
 	{
-		// Re-entry is ignored while the button is on, so the sound plays once per press.
+		// Balls on the button are counted. Re-entry is ignored while the button is on, so the sound
+		// plays once per press.
+		if (other.gameObject.name.StartsWith("Ball"))
+			ballsOn++;
 		if (myEnable)
 			return;
 
@@ -43,7 +47,9 @@ public class HoldButton : MonoBehaviour {
 
 	void OnTriggerExit (Collider other)
 	{
-		// Any collider that leaves switches the button off.
+		// Any collider that leaves switches the button off, except a ball while other balls stay.
+		if (other.gameObject.name.StartsWith("Ball") && --ballsOn > 0)
+			return;
 		tk2dSprite tkSprite = GetComponent<tk2dSprite>();
 		tkSprite.spriteId = tkSprite.GetSpriteIdByName("HoldButtonOff");
 		myEnable = false;

@@ -56,12 +56,13 @@ public class HoleRound : MonoBehaviour {
 			}
 			other.GetComponent<Rigidbody>().velocity = other.GetComponent<Rigidbody>().velocity.normalized * lenghtVelocity;
 
-			// Within 24 units the ball is captured: its sound stops, it moves to HolePhysics, and
-			// it is dimmed and shrunk.
+			// Within 24 units the ball is captured: its sound stops, the hole sound plays once, it
+			// moves to HolePhysics, and it is dimmed and shrunk.
 			if (dir.magnitude < 24.0f)
 			{
 				other.gameObject.SendMessage("StopSound");
-			   	GetComponent<AudioSource>().Play();
+				if (ballInLunka != other.gameObject)
+					GetComponent<AudioSource>().Play();
 				other.gameObject.layer = LayerMask.NameToLayer("HolePhysics");
 
 				tk2dSprite tkSprite = other.gameObject.GetComponent<tk2dSprite>();

@@ -63,7 +63,6 @@ public class LocalizationManager : MonoBehaviour
 		}
 
 		languageStandat = "Chinese_Old";
-		currentLanguage = "Chinese_Old";
 
 		// If the chosen language is not in the file, languageStandat is loaded instead.
 		if (LoadLanguage("languages", currentLanguage) == false)

@@ -33,7 +33,7 @@ public class PathCorrector : MonoBehaviour
 
             // Steers only when the ball already heads within difAngle degrees of the target; speed
             // is kept and only direction changes.
-            if (Mathf.Abs (ballAngle - targetAngle) < difAngle * Mathf.Deg2Rad)
+            if (Mathf.Abs (Mathf.DeltaAngle (ballAngle * Mathf.Rad2Deg, targetAngle * Mathf.Rad2Deg)) < difAngle)
             {
                 ballRigidbody.velocity = targetDirection.normalized * ballRigidbody.velocity.magnitude;
             }

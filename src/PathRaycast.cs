@@ -116,10 +116,11 @@ public class PathRaycast : MonoBehaviour
                 Vector3 end = hit.point;
                 float dist = (end - start).magnitude;
                      
-                // Dots every 50 units. With dist 120 they go at 50, 100 and 150, so count is 3.
+                // Dots every 50 units, at most one per goCash slot. With dist 120 they go at 50, 100
+                // and 150, so count is 3.
                 float pointDist = 50;
                 int count = 0;
-                for (float i = 0; i < dist; )
+                for (float i = 0; i < dist && count < goCash.Length; )
                 {
                     GameObject newPoint = GetPoint (count);
                     newPoint.transform.parent = transform;

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class SoundManager : MonoBehaviour
 {
 	private static SoundManager instance = null;
-	private static Hashtable hashTable;
+	private static Hashtable hashTable = new Hashtable();
     private AudioSource currentMusicSource;
     private AudioClip musicClip;
     private string currentMusic = "None";
@@ -86,7 +86,8 @@ public class SoundManager : MonoBehaviour
 						else
 		    				Debug.Log("load " + i.Attributes["name"].Value + " error!");
 		    		}
-					hashTable.Add(n.Attributes["name"].Value, list);
+					if(list.Count > 0)
+						hashTable.Add(n.Attributes["name"].Value, list);
 		    		soundsCount++;
 		    	}
 			}
@@ -328,8 +329,11 @@ public class SoundManager : MonoBehaviour
                 }
             }
 
-            currentMusicSource.ignoreListenerVolume = true;
-            currentMusicSource.volume = musicVolume;
+            if (currentMusicSource != null)
+            {
+                currentMusicSource.ignoreListenerVolume = true;
+                currentMusicSource.volume = musicVolume;
+            }
         }
         else if (currentMusicSource != null)
         {

@@ -387,6 +387,29 @@ public class TouchManager : MonoBehaviour
                 }
             }
 		}
+		// The mouse pulls as finger 100: a press on the StartButton takes the spring, and the
+		// pointer sets the tension while the button is held and when it is released.
+		if (Input.GetMouseButtonDown(0) && (start_fingerId == -1) && myEnable && (bool)tk2dCamera.Instance)
+		{
+			Ray ray = tk2dCamera.Instance.ScreenCamera.ScreenPointToRay(Input.mousePosition);
+			ray.origin = new Vector3(ray.origin.x, ray.origin.y, 100);
+			ray.direction = new Vector3(ray.direction.x, ray.direction.y, -1);
+			foreach (RaycastHit hit in Physics.RaycastAll(ray, 1000))
+			{
+				if (hit.collider.gameObject.name == "StartButton")
+				{
+					start_fingerId = 100;
+					starterMechScript.Lock(true);
+					ShowRaycast(true);
+					firstRotate = true;
+				}
+			}
+		}
+		if ((Input.GetMouseButton(0) || Input.GetMouseButtonUp(0)) && (start_fingerId == 100))
+		{
+			finger_pos = Input.mousePosition;
+			on_control = true;
+		}
 		// While a pull is held without control this frame, the timer decays and the aim colour
 		// fades back.
 		if ((!this.on_control))
@@ -404,8 +427,8 @@ public class TouchManager : MonoBehaviour
 			rememberPos = RecalcStarterMech(finger_pos);
 		}
 
-		// Mouse release fires only when start_fingerId is 100; touch ids are matched in the loop
-		// above.
+		// Mouse release fires only when the mouse took the spring (start_fingerId 100); touch ids
+		// are matched in the loop above.
 		if ((Input.GetMouseButtonUp(0)) && (start_fingerId == 100)&&(myEnable))
 		{
             if (!isTouchOnStart)

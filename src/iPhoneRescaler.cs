@@ -3,6 +3,8 @@ using UnityEngine.SceneManagement;
 
 public class iPhoneRescaler : MonoBehaviour
 {
+    static iPhoneRescaler instance;
+
     void OnEnable()
     {
 		// Subscribing in OnEnable and leaving in OnDisable keeps just one handler per live object.
@@ -18,6 +20,11 @@ public class iPhoneRescaler : MonoBehaviour
 
     void Awake()
     {
+        // The first instance is kept; a copy from a scene loaded again removes itself.
+        if (instance == null)
+            instance = this;
+        else
+            Destroy(this);
     }
 
     void Start()
@@ -32,7 +39,8 @@ public class iPhoneRescaler : MonoBehaviour
     // This function is called every time a scene is loaded.
    void OnLevelFinishedLoading(Scene scene, LoadSceneMode mode)
     {
-		CreateBoardExtension();
+		if (instance == this)
+			CreateBoardExtension();
     }
 
 	void CreateBoardExtension()

@@ -20,7 +20,7 @@ public class BootTests : GameTest
         Assert.Equal("4x", tk2dSystem.CurrentPlatform);
         string[] names = Object.FindObjectsOfType<GameObject>().Select(go => go.name).ToArray();
         Assert.Contains(names, n => n.StartsWith("Sound manager") && n.Contains("Sounds 20"));
-        Assert.Contains("Localization manager Chinese_Old", names);
+        Assert.Contains("Localization manager English", names);
         Assert.True(TrialManager.IsTrial());
         Assert.False(string.IsNullOrEmpty(PreviewLabs.PlayerPrefs.GetString("GUID")));
         Assert.True(Advertisement.isInitialized);

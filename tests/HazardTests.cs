@@ -168,9 +168,10 @@ public class HazardTests : GameTest
         Near(V(-30, 0), Vel(ball));
         On(zone, "Exit", ball);
         False(Get<Ball>(ball).wind);
+        On(zone, "Enter", ball);
         Get<Fan>(fan).MyEnable(false);
         Equal("Disabled", Clip(fan));
-        False(C(zone).enabled);
+        False(C(zone).enabled || Get<Ball>(ball).wind);
     }
 
     [Fact]

@@ -79,11 +79,16 @@ public class MenuTests : GameTest
 
     // job 1: text
     [Fact]
-    public void LocalizeStringShowsThePhrase()
+    public void LocalizeStringShowsThePhraseInTheSavedOrSystemLanguage()
     {
+        Application.systemLanguage = SystemLanguage.ChineseSimplified;
+        PlayerPrefs.SetString("LANGUAGE", "English");
         GameObject player = Make("Player", typeof(TextMesh), typeof(TextMeshPro), typeof(LocalizeString));
         Engine.Step();
-        Assert.Equal(("玩家", "玩家"), (Get<TextMesh>(player).text, Text(player)));
+        Assert.Equal(("Player", "Player"), (Get<TextMesh>(player).text, Text(player)));
+        PlayerPrefs.SetString("LANGUAGE", "Auto");
+        L.LoadLanguageAuto();
+        Assert.Equal("玩家", L.GetText("Player"));
     }
 
     [Fact]

@@ -222,12 +222,14 @@ public class OptionsTests : GameTest
         Engine.LoadScene("Scene12", () =>
         {
             foreach (string n in new[] { "Board", "Standalone", "Android", "iOS" }) Make(n);
+            Make("platform", typeof(iPhoneRescaler));
             Make("Camera", typeof(CameraScript));
             Make("AlphaManager", typeof(AlphaManager));
             Add<tk2dTextMesh>(Make("buttonRestart", typeof(tk2dSprite)), "label");
         });
         Frames(1);
-        Assert.True(Exists("BoardSides(Clone)") && Exists("iOS") && !Exists("Standalone") && !Exists("Android"));
+        Assert.True(Exists("iOS") && !Exists("Standalone") && !Exists("Android"));
+        Assert.Single(Object.FindObjectsOfType<GameObject>(), g => g.name == "BoardSides(Clone)");
         float alpha = Get<tk2dSprite>("buttonRestart").color.a;
         Assert.True(alpha > 0 && alpha < 0.1f && Get<tk2dTextMesh>("label").committedColor.a == alpha);
         Engine.Run(1);
@@ -291,14 +293,14 @@ public class OptionsTests : GameTest
         Assert.InRange(Alphas()[1], 0.45f, 0.55f);
 
         CameraScript cam = Get<CameraScript>("Camera");
-        cam.FadeIn();
-        Engine.Run(1.8f);
-        Assert.Equal(0.5f, GUI.lastColor.a);
         int done = 0;
         cam.fadeCompleteDelegate = () => done++;
+        cam.FadeIn();
+        Engine.Run(1.8f);
+        Assert.True(done == 1 && GUI.lastColor.a == 0.5f);
         cam.FadeOut();
         Engine.Run(1.8f);
-        Assert.True(done == 1 && GUI.lastColor.a == 0f);
+        Assert.True(done == 2 && GUI.lastColor.a == 0f);
 
         GameObject pause = Make("pause", typeof(autoPause), typeof(DestroyOnAndroid));
         Time.timeScale = 0.5f;

@@ -185,7 +185,7 @@ public class PartsTests : GameTest
         var button = Part("HoldButton", 0, 100, typeof(tk2dSprite), typeof(AudioSource), typeof(HoldButton));
         C<HoldButton>(button).thePrefab = fan;
         var sprite = C<tk2dSprite>(button);
-        GameObject box = Part("Box", 0, 100, typeof(BoxCollider)), ball = NewBall(0, 100);
+        GameObject box = Part("Box", 0, 100, typeof(BoxCollider)), ball = NewBall(0, 100), second = NewBall(0, 100);
         Frames(1);
 
         Touch(button, "OnTriggerEnter", box);
@@ -194,8 +194,11 @@ public class PartsTests : GameTest
         Touch(button, "OnTriggerExit", box);
         Assert.Equal(sprite.GetSpriteIdByName("HoldButtonOff"), sprite.spriteId);
         Touch(button, "OnTriggerEnter", ball);
+        Touch(button, "OnTriggerEnter", second);
         Assert.Equal("Enabled", Clip(fan));
         Touch(button, "OnTriggerExit", ball);
+        Assert.Equal("Enabled", Clip(fan));
+        Touch(button, "OnTriggerExit", second);
         Assert.Equal("Disabled", Clip(fan));
     }
 
@@ -211,6 +214,10 @@ public class PartsTests : GameTest
         ball.transform.position = new Vector3(10, 0, 0);
         Touch(hole, "OnTriggerStay", ball);
         Assert.True(ball.layer == HolePhysics && Playing(hole));
+        Engine.Run(0.06f);
+        Touch(hole, "OnTriggerStay", ball);
+        Engine.Run(0.06f);
+        Assert.False(Playing(hole));
 
         // Another ball makes the caught one a trigger; from 100 up speed is kept.
         var fast = NewBall(0, 100, 200);

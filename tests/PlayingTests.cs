@@ -75,6 +75,13 @@ public class PlayingTests : GameTest
         Input.SetTouches();
     }
 
+    void Mouse(float x, float y, bool down)
+    {
+        Input.mousePosition = new Vector3(x, y, 0);
+        Input.SetMouseButton(0, down);
+        Go(1 / 60f);
+    }
+
     void Tap(float x, float y) { Touch(x, y, TouchPhase.Began); Touch(x, y, TouchPhase.Ended); }
 
     void Shoot()
@@ -127,6 +134,13 @@ public class PlayingTests : GameTest
         Near(new Vector3(-600, 0, 0), Body(ball).velocity, 0.1f);
         Assert.Equal(Id("Lives2"), lives.GetComponent<tk2dSprite>().spriteId);
         Assert.Equal(new[] { "StartSpring", "StartSpring", "StartBall" }, heard.Where(s => s.StartsWith("Start")));
+
+        Mouse(0, -50, true);
+        Mouse(0, -160, true);
+        Assert.Equal(11, mech.GetSprite());
+        Mouse(0, -170, false);
+        Assert.Equal(2, Balls().Length);
+        Assert.Equal(Id("Lives1"), lives.GetComponent<tk2dSprite>().spriteId);
     }
 
     [Fact]
@@ -170,6 +184,9 @@ public class PlayingTests : GameTest
         Near(new Vector3(0, 220, -10), target.transform.position);
         for (int i = 0; i < 4; i++) Near(new Vector3(0, 50 * (i + 1), -7), GameObject.Find("pathPoint" + i).transform.position);
         Near(new Vector3(0, 0, 100), GameObject.Find("pathPoint4").transform.position);
+        GameObject.Find("Wall").transform.position = new Vector3(0, 3000, 0);
+        Touch(0, -100, TouchPhase.Moved);
+        Near(new Vector3(0, 2990, -10), target.transform.position);
 
         Touch(0, -100, TouchPhase.Ended);
         Go(0.6f);

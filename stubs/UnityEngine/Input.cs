@@ -81,6 +81,10 @@ namespace UnityEngine
 
         public static bool GetButtonUp(string buttonName) { return Up("button:" + buttonName); }
 
+        public static bool GetMouseButton(int button) { return held.Contains("mouse:" + button); }
+
+        public static bool GetMouseButtonDown(int button) { return Down("mouse:" + button); }
+
         public static bool GetMouseButtonUp(int button) { return Up("mouse:" + button); }
 
         public static float GetAxisRaw(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }

@@ -48,6 +48,9 @@ namespace UnityEngine
         public static float Repeat(float t, float length) =>
             Clamp(t - Floor(t / length) * length, 0f, length);
 
+        /// <summary>The shortest turn in degrees from current to target, within -180..180.</summary>
+        public static float DeltaAngle(float current, float target) => Repeat(target - current + 180f, 360f) - 180f;
+
         /// <summary>
         /// Moves current toward target as a critically damped spring whose time to settle is about
         /// smoothTime, over this frame's Time.deltaTime; currentVelocity carries the spring's speed.
