@@ -1,4 +1,4 @@
-// Issue 4, jobs 1-5: menus.
+// Menus.
 using System;
 using System.Linq;
 using TMPro;

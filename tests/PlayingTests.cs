@@ -1,4 +1,4 @@
-// Playing a level (issue 5): a level's objects built as its scene holds them, driven by touches, the gamepad and
+// Playing a level: a level's objects built as its scene holds them, driven by touches, the gamepad and
 // contacts delivered as the engine would.
 using System.Collections.Generic;
 using System.Linq;

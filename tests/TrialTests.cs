@@ -1,4 +1,4 @@
-// Issue 7: trial state, store, ads between levels, debug panel, buttonSenMessageToPlugin.
+// Trial state, store, ads between levels, debug panel, buttonSenMessageToPlugin.
 using System;
 using System.IO;
 using UnityEngine;
