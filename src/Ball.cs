@@ -65,8 +65,8 @@ public class Ball:MonoBehaviour {
         sprite = GetComponent<tk2dSprite>();
         // Caches ids of ball-000 to ball-099; Update uses only 1 to 80.
         for (int i = 0; i < 100; i++) {
-            string mask = "ball-" + i.ToString("000");
-            lookupId[i] = sprite.GetSpriteIdByName(mask);
+            string spriteName = "ball-" + i.ToString("000");
+            lookupId[i] = sprite.GetSpriteIdByName(spriteName);
         }
 
         _rigidbody = GetComponent<Rigidbody>();
@@ -105,13 +105,13 @@ public class Ball:MonoBehaviour {
                 stepWay = totalWay + stepLenght;
 
                 if (step != null) {
-                    Vector3 d = GetComponent<Rigidbody>().velocity;
+                    Vector3 velocity = GetComponent<Rigidbody>().velocity;
                     // Negating both components turns the angle by 180 degrees while the animation
                     // runs backwards.
-                    float angle = Mathf.Atan2(d.y * aniDirectiron, d.x * aniDirectiron);
-                    Quaternion q = Quaternion.AngleAxis((-90 + angle * 180 / Mathf.PI), new Vector3(0, 0, 1));
+                    float angle = Mathf.Atan2(velocity.y * aniDirectiron, velocity.x * aniDirectiron);
+                    Quaternion q = Quaternion.AngleAxis((-90 + angle * 180 / Mathf.PI), Vector3.forward);
 
-                    GameObject g = (GameObject)Instantiate(step, transform.position + new Vector3(0, 0, 4.5f), q);
+                    GameObject g = Instantiate(step, transform.position + new Vector3(0, 0, 4.5f), q);
                     tk2dSprite tk = g.GetComponentInChildren<tk2dSprite>();
                     if (tk != null) {
                         tk.color = new Color(1f, 1f, 1f, stepAlpha);
@@ -126,9 +126,7 @@ public class Ball:MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // Frames 1 to 80 cycle with distance: way / oneSpriteWay = 165 gives 165 % 80 + 1 = 6.
-        int number = (int)(way / oneSpriteWay);
-
-        int j = number % 80 + 1;
+        int frame = (int)(way / oneSpriteWay) % 80 + 1;
 
         if (magnited)
         {
@@ -156,24 +154,23 @@ public class Ball:MonoBehaviour {
        
         if (GetComponent<Rigidbody>().velocity.magnitude > 10)
         {
-            sprite.spriteId = lookupId[j];
+            sprite.spriteId = lookupId[frame];
 
-            Vector3 d = GetComponent<Rigidbody>().velocity;
-            float angle = Mathf.Atan2(d.y * aniDirectiron, d.x * aniDirectiron);
+            Vector3 velocity = GetComponent<Rigidbody>().velocity;
+            float angle = Mathf.Atan2(velocity.y * aniDirectiron, velocity.x * aniDirectiron);
 
-            Quaternion hh = transform.rotation;
-            float fromBiezie = Quaternion.Angle(hh, Quaternion.AngleAxis((-90 + angle * 180 / Mathf.PI), new Vector3(0, 0, 1)));
+            float turnAngle = Quaternion.Angle(transform.rotation, Quaternion.AngleAxis((-90 + angle * 180 / Mathf.PI), Vector3.forward));
 
             // Limits the turn per frame to 6000 / speed degrees: at speed 600 a 30 degree gap
             // gives factor 1/3, a 10 degree step.
-            float d0 = 6000 / d.magnitude;
+            float maxTurn = 6000 / velocity.magnitude;
             float factor = 1f;
-            if (fromBiezie > d0) {
-                factor = d0 / fromBiezie;
+            if (turnAngle > maxTurn) {
+                factor = maxTurn / turnAngle;
             }
 
             if (transform.parent == null) {
-                transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.AngleAxis(angle * 180 / Mathf.PI - 90, new Vector3(0, 0, 1)), factor);
+                transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.AngleAxis(angle * 180 / Mathf.PI - 90, Vector3.forward), factor);
             } else {
                 transform.rotation = transform.parent.rotation;
             }
@@ -194,10 +191,9 @@ public class Ball:MonoBehaviour {
 
         if (soundEnabled && (GetComponent<AudioSource> ().clip != null))
         {
-            var d1 = _rigidbody.velocity;
-            float f = d1.magnitude;            
+            float speed = _rigidbody.velocity.magnitude;            
 
-            GetComponent<AudioSource>().volume = (f / 1400.0f) * soundFactor;
+            GetComponent<AudioSource>().volume = (speed / 1400.0f) * soundFactor;
         }
 
     } //Update
@@ -213,17 +209,17 @@ public class Ball:MonoBehaviour {
             return;
         }
 
-        float f = _rigidbody.velocity.magnitude;				
+        float speed = _rigidbody.velocity.magnitude;				
 
 		// way runs backwards with aniDirectiron to reverse the animation; totalWay only grows and
 		// drives the tracks.
-		way += f * Time.fixedDeltaTime * aniDirectiron;
+		way += speed * Time.fixedDeltaTime * aniDirectiron;
 
-		totalWay += f * Time.fixedDeltaTime;
+		totalWay += speed * Time.fixedDeltaTime;
 
         if (!wind && !magnited)
         {
-            if (f < 100)
+            if (speed < 100)
             {
                 // One 0.999 damping per millisecond of step keeps decay per second independent of
                 // the step: 20 passes at 0.02 s, about 0.98.
@@ -234,8 +230,8 @@ public class Ball:MonoBehaviour {
                 }
             }
 
-            // f was read before damping; below 30 the ball stops and game over is tested.
-            if (f < 30)
+            // speed was read before damping; below 30 the ball stops and game over is tested.
+            if (speed < 30)
             {                
                 _rigidbody.velocity = _rigidbody.velocity * 0;
                 IsGameOver();
@@ -245,7 +241,7 @@ public class Ball:MonoBehaviour {
         float anglePrev = Mathf.Atan2(oldDirection.y, oldDirection.x);
         float angleCurr = Mathf.Atan2(_rigidbody.velocity.y, _rigidbody.velocity.x);
 
-        float angle = Quaternion.Angle(Quaternion.AngleAxis((-90 + angleCurr * 180 / Mathf.PI), new Vector3(0, 0, 1)), Quaternion.AngleAxis((-90 + anglePrev * 180 / Mathf.PI), new Vector3(0, 0, 1)));
+        float angle = Quaternion.Angle(Quaternion.AngleAxis((-90 + angleCurr * 180 / Mathf.PI), Vector3.forward), Quaternion.AngleAxis((-90 + anglePrev * 180 / Mathf.PI), Vector3.forward));
 
         // A heading change over 90 degrees in one step flips the animation direction.
         if (angle > 90) {
@@ -271,19 +267,18 @@ public class Ball:MonoBehaviour {
 
     void OnCollisionEnter(Collision other) {
         //click sound
-        var d = GetComponent<Rigidbody>().velocity;
-        float f = d.magnitude;
+        float speed = GetComponent<Rigidbody>().velocity.magnitude;
 
         // PlayAudioAsObject в случае двух шаров трудно определить, какой из шаров, покоится ли другой или нет
-        PlaySound(f / 1400.0f);
+        PlaySound(speed / 1400.0f);
 
         //BallHitBall MP3
         if (other.gameObject.name.StartsWith("Ball"))
         {
             // Only one BallHitBallSound object at a time, so two colliding balls don't both play
             // it.
-            GameObject ballObj = GameObject.Find("BallHitBallSound");
-            if (ballObj == null) {
+            GameObject soundObj = GameObject.Find("BallHitBallSound");
+            if (soundObj == null) {
                 SoundManager.PlayAudioAsObject("BallHitBallSound");
             }
         }
@@ -324,18 +319,18 @@ public class Ball:MonoBehaviour {
             Lives l = lives.GetComponent<Lives>();
             if (l != null) {
                 if (!l.IsLive()) {
-                    GameObject[] gos = GameObject.FindGameObjectsWithTag("Ball");
-                    bool flag = false;
-                    for (int i = 0; i < gos.Length; i++) {
-                        Ball b = gos[i].GetComponent<Ball> ();
+                    GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+                    bool anyActive = false;
+                    for (int i = 0; i < balls.Length; i++) {
+                        Ball b = balls[i].GetComponent<Ball> ();
                         if (b != null) {
                             if (b.TestForActivity() == true) {
-                                flag = true;
+                                anyActive = true;
                             }
                         }
                     }
 
-                    if (flag == false) {
+                    if (anyActive == false) {
                         StartCoroutine(GameOver());                        
                     }
                 }
@@ -358,21 +353,21 @@ public class Ball:MonoBehaviour {
             {
                 if (!l.IsLive())
                 {
-                    GameObject[] gos = GameObject.FindGameObjectsWithTag("Ball");
-                    bool flag = false;
-                    for (int i = 0; i < gos.Length; i++)
+                    GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+                    bool anyActive = false;
+                    for (int i = 0; i < balls.Length; i++)
                     {
-                        Ball b = gos[i].GetComponent<Ball>();
+                        Ball b = balls[i].GetComponent<Ball>();
                         if (b != null)
                         {
                             if (b.TestForActivity() == true)
                             {
-                                flag = true;
+                                anyActive = true;
                             }
                         }
                     }
 
-                    if (flag == false)
+                    if (anyActive == false)
                     {
                         GameObject button = GameObject.Find("buttonRestart");
                         if (button != null)
@@ -391,7 +386,7 @@ public class Ball:MonoBehaviour {
     /// </summary>
     public bool TestForActivity()
     {
-        float f = GetComponent<Rigidbody>().velocity.magnitude;
+        float speed = GetComponent<Rigidbody>().velocity.magnitude;
         if (magnited)
         {
             if (magnitedTimer < 12)
@@ -401,7 +396,7 @@ public class Ball:MonoBehaviour {
             return false;
         }
 
-        if (f < 10.0f)
+        if (speed < 10.0f)
         {
             return false;
         }

@@ -31,17 +31,17 @@ public class Cannon : MonoBehaviour {
 
 	void Fire () {
         // Needs a YadroPoint child or the position read throws.
-        Transform t = transform.Find("YadroPoint");
+        Transform yadroPoint = transform.Find("YadroPoint");
 
-        // The local up direction; this local power shadows the field, which is read as this.power.
-        Vector3 power = transform.rotation * new Vector3(0, 1, 0);
-        power.Normalize();
-        Vector3 position = t.position;
+        // The local up direction.
+        Vector3 direction = transform.rotation * Vector3.up;
+        direction.Normalize();
+        Vector3 position = yadroPoint.position;
 
         // The projectile spawns 1 unit off in z from the muzzle point.
-        GameObject go = (GameObject)Instantiate (thePrefab, position + new Vector3(0,0,1), transform.rotation); // Instantiate our bullet
+        GameObject go = Instantiate (thePrefab, position + new Vector3(0,0,1), transform.rotation); // Instantiate our bullet
 
-		go.GetComponent<Rigidbody>().AddForce (power * this.power);		
+		go.GetComponent<Rigidbody>().AddForce (direction * this.power);		
         // Collisions with the cannon stay off until CannonTrigger turns them back on.
         Physics.IgnoreCollision(transform.GetComponent<Collider>(), go.transform.GetComponent<Collider>());
               

@@ -13,7 +13,7 @@ public class CarMagnit : MonoBehaviour
     public GameObject thePrefab;
     public float m_speed = 100f;
     float rotateFactor = 1;
-    List<GameObject> list=new List<GameObject>();
+    List<GameObject> jointClones=new List<GameObject>();
     float rorateSpeed = 1.5f;
     public bool isRotate = true;
     bool myEnabled = true;
@@ -36,8 +36,7 @@ public class CarMagnit : MonoBehaviour
         {
             transform.position = m_spline.GetPosition(m_position);
             // Sampling slightly ahead gives the track's tangent.
-            Vector3 position = m_spline.GetPosition(m_position + 0.01f);
-            Vector3 delta = position - transform.position;
+            Vector3 delta = m_spline.GetPosition(m_position + 0.01f) - transform.position;
             if (isRotate)
             {
                 float angle = Mathf.Atan2(delta.y, delta.x);
@@ -72,28 +71,28 @@ public class CarMagnit : MonoBehaviour
             Transform sphere = transform.Find("Sphere");
             other.gameObject.transform.position= transform.position;
             other.rigidbody.velocity= Vector3.zero;
-            GameObject clone = (GameObject)Instantiate(thePrefab, transform.position,transform.rotation);
+            GameObject clone = Instantiate(thePrefab, transform.position,transform.rotation);
             if(clone!=null)
             {
-                SpringJoint s = clone.GetComponent<SpringJoint>();
-                if(s!=null)
+                SpringJoint joint = clone.GetComponent<SpringJoint>();
+                if(joint!=null)
                 {
-                    s.connectedBody = other.gameObject.GetComponent<Rigidbody >() as Rigidbody;
+                    joint.connectedBody = other.gameObject.GetComponent<Rigidbody >();
                     // After the rename the "Ball(" check fails, so a later hit does not grab this
                     // ball again.
                     other.gameObject.name = "BallOnCar";
                     other.transform.parent = transform;
                 }
                 clone.transform.parent = transform;
-                list.Add(clone);
-                Ball ball = other.gameObject.GetComponent<Ball >() as Ball;
+                jointClones.Add(clone);
+                Ball ball = other.gameObject.GetComponent<Ball >();
                 if(ball!=null)
                 {
                     ball.magnited = true;
                 }
                 if(sphere!=null)
                 {
-                    CarMagnitZone cmz = sphere.GetComponent<CarMagnitZone>() as CarMagnitZone;
+                    CarMagnitZone cmz = sphere.GetComponent<CarMagnitZone>();
                     if( cmz!=null)
                     {
                         // The joint now holds the ball, so the zone's pull on it stops.
@@ -116,7 +115,7 @@ public class CarMagnit : MonoBehaviour
         Transform sphere = transform.Find("Sphere");
         if(sphere != null)
         {
-            CarMagnitZone cmz = sphere.GetComponent<CarMagnitZone>() as CarMagnitZone;
+            CarMagnitZone cmz = sphere.GetComponent<CarMagnitZone>();
             if(cmz!=null)
             {
                 cmz.RemoveFromList();
@@ -130,7 +129,7 @@ public class CarMagnit : MonoBehaviour
             balls[i].transform.parent =null;
         }
 
-        foreach(GameObject element in list)
+        foreach(GameObject element in jointClones)
         {
             Destroy(element);
         }

@@ -31,8 +31,7 @@ public class CarMagnit2 : MonoBehaviour
         if (m_spline != null)
         {
             transform.position = m_spline.GetPosition(m_position);
-            Vector3 position = m_spline.GetPosition(m_position + 0.01f);
-            Vector3 delta = position - transform.position;
+            Vector3 delta = m_spline.GetPosition(m_position + 0.01f) - transform.position;
             if (isRotate)
             {
                 float angle = Mathf.Atan2(delta.y, delta.x);
@@ -62,7 +61,7 @@ public class CarMagnit2 : MonoBehaviour
             
             other.transform.parent = transform;
 
-            Ball ball = other.gameObject.GetComponent<Ball >() as Ball;
+            Ball ball = other.gameObject.GetComponent<Ball >();
             if(ball!=null)
             {
                 ball.magnited = true;
@@ -80,7 +79,7 @@ public class CarMagnit2 : MonoBehaviour
         Transform sphere = transform.Find("Sphere");
         if(sphere != null)
         {
-            CarMagnitZone cmz = sphere.GetComponent<CarMagnitZone>() as CarMagnitZone;
+            CarMagnitZone cmz = sphere.GetComponent<CarMagnitZone>();
             if(cmz!=null)
             {
                 cmz.RemoveFromList();

@@ -33,16 +33,15 @@ public class Door : MonoBehaviour
                 transform.position += (new Vector3(0, speed, 0))* Time.deltaTime;
             }
 
-            Vector3 d = startPoint - transform.position;
-            float dLength = d.magnitude;
+            float travelled = (startPoint - transform.position).magnitude;
             // Distance travelled picks the frame, so 120 units selects "Door2".
-            int numSprite = (int)dLength / 50;
+            int numSprite = (int)travelled / 50;
             tk2dSprite mySprite = GetComponent<tk2dSprite>();
 
             mySprite.spriteId = mySprite.GetSpriteIdByName("Door" + numSprite.ToString("0"));
 
             // The sound stops only when the gear has a DoorGear.
-            if(dLength >lenght)
+            if(travelled >lenght)
             {
                 myEnabled = false;
                 if(gear!=null)

@@ -18,7 +18,7 @@ public class Glow : MonoBehaviour {
 		// e.g. 0.85 to 1.15.
 		angle += Time.deltaTime * scaleSpeed;
 		transform.Rotate(Vector3.forward, Time.deltaTime * rotateSpeed * Mathf.Rad2Deg);
-		float pers = 1.0f + Mathf.Sin(angle) * scaleSize;
-		transform.localScale = new Vector3(pers, pers, pers);
+		float scale = 1.0f + Mathf.Sin(angle) * scaleSize;
+		transform.localScale = new Vector3(scale, scale, scale);
 	}
 }

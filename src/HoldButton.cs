@@ -34,14 +34,14 @@ public class HoldButton : MonoBehaviour {
 
 		if (other.gameObject.name.StartsWith("Ball"))
 		{
-			LunkaScript fanScript = thePrefab.GetComponent<LunkaScript>();
+			LunkaScript lunkaScript = thePrefab.GetComponent<LunkaScript>();
 		
-			if (fanScript != null)
-				fanScript.MyEnable(true);
+			if (lunkaScript != null)
+				lunkaScript.MyEnable(true);
 
-			Fan fanScript1 = thePrefab.GetComponent<Fan>();
-			if (fanScript1 != null)
-				fanScript1.MyEnable(true);
+			Fan fan = thePrefab.GetComponent<Fan>();
+			if (fan != null)
+				fan.MyEnable(true);
 		}
 	}
 
@@ -56,14 +56,14 @@ public class HoldButton : MonoBehaviour {
 
 		if (other.gameObject.name.StartsWith("Ball"))
 		{
-			LunkaScript fanScript = thePrefab.GetComponent<LunkaScript>();
+			LunkaScript lunkaScript = thePrefab.GetComponent<LunkaScript>();
 
-			if (fanScript != null)
-				fanScript.MyEnable(false);
+			if (lunkaScript != null)
+				lunkaScript.MyEnable(false);
 			
-			Fan fanScript1 = thePrefab.GetComponent<Fan>();
-			if (fanScript1 != null)
-				fanScript1.MyEnable(false);
+			Fan fan = thePrefab.GetComponent<Fan>();
+			if (fan != null)
+				fan.MyEnable(false);
 		}
 	}
 

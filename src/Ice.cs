@@ -21,7 +21,7 @@ public class Ice : MonoBehaviour {
 		if (other.gameObject.name.StartsWith("Ball"))
 		{
 			Instantiate(thePrefab, gameObject.transform.position, gameObject.transform.rotation);
-			GameObject ice = Instantiate(iceBall, other.gameObject.transform.position, other.gameObject.transform.rotation) as GameObject;
+			GameObject ice = Instantiate(iceBall, other.gameObject.transform.position, other.gameObject.transform.rotation);
 			ice.GetComponent<Rigidbody>().velocity = -other.rigidbody.velocity;
 		}
 	}

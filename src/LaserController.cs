@@ -9,7 +9,7 @@ public class LaserController : MonoBehaviour {
 	private int dir = 1;
 	private float factor = 0.0f;
 	public float delay = 0.0f;
-	private float intTimer = 0.0f;
+	private float delayTimer = 0.0f;
 	private bool delayFlag = false;
 
 	void Start () 
@@ -20,10 +20,10 @@ public class LaserController : MonoBehaviour {
 	{
 		if (delayFlag)
 		{
-			intTimer += Time.deltaTime;
-			if (intTimer > delay)
+			delayTimer += Time.deltaTime;
+			if (delayTimer > delay)
 			{
-				intTimer = 0.0f;
+				delayTimer = 0.0f;
 				delayFlag = false;
 			}
 			else
@@ -34,7 +34,7 @@ public class LaserController : MonoBehaviour {
 
 		// factor sweeps 0 to π/2 and back, and sin eases the angle between the ends, pausing delay
 		// seconds at each end. At π/4 the angle is about 71% of the way.
-		factor += Time.deltaTime * (float)dir * speed;
+		factor += Time.deltaTime * dir * speed;
 		if (factor > Mathf.PI * 0.5f)
 		{
 			dir = -1;
@@ -54,8 +54,7 @@ public class LaserController : MonoBehaviour {
 			}
 		}
 
-		float factorNew = Mathf.Sin(factor);
-		float angle = Mathf.Lerp(startAngle, endAngle, factorNew);
+		float angle = Mathf.Lerp(startAngle, endAngle, Mathf.Sin(factor));
 		transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 	}
 }

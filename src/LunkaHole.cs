@@ -62,11 +62,11 @@ public class LunkaHole : MonoBehaviour {
 			{
 				other.gameObject.layer = LayerMask.NameToLayer("HolePhysics");
 				DisableButtons();
-				GameObject[] theArray = GameObject.FindGameObjectsWithTag("Ball");
-				for (int i = 0; i < theArray.Length; ++i)
+				GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+				for (int i = 0; i < balls.Length; ++i)
 				{
-					if (theArray[i] != other.gameObject)
-						Physics.IgnoreCollision(theArray[i].GetComponent<Collider>(), other.gameObject.GetComponent<Collider>());
+					if (balls[i] != other.gameObject)
+						Physics.IgnoreCollision(balls[i].GetComponent<Collider>(), other.gameObject.GetComponent<Collider>());
 				}
                 
 				otherPos.z = -0.75f;
@@ -87,10 +87,10 @@ public class LunkaHole : MonoBehaviour {
 	
 	void DisableButtons()
 	{
-		GameObject[] theArray = GameObject.FindGameObjectsWithTag("Button");
-		for (int i = 0; i < theArray.Length; ++i)
+		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
+		for (int i = 0; i < buttons.Length; ++i)
 		{
-			theArray[i].SendMessage("SetDisabled");
+			buttons[i].SendMessage("SetDisabled");
 		}
 	}
 	

@@ -25,8 +25,7 @@ public class LunkaHoleStopper : MonoBehaviour {
 			other.GetComponent<Rigidbody>().velocity *= factor;
 			if (other.GetComponent<Rigidbody>().velocity.magnitude < 20.0f)
 			{
-                GameObject rotateObject = transform.parent.gameObject;
-				LunkaScript lunkaScript = rotateObject.GetComponent<LunkaScript>();
+				LunkaScript lunkaScript = transform.parent.gameObject.GetComponent<LunkaScript>();
 				lunkaScript.MyEnable(false);
 				StartCoroutine(lunkaScript.LoadScene());
                 myEnabled = false;

@@ -163,7 +163,7 @@ public class LunkaScript : MonoBehaviour
     {
         yield return new WaitForSeconds(1);
 
-        GameObject statMenu = GameObject.Instantiate(statMenuPrefab) as GameObject;
+        GameObject statMenu = GameObject.Instantiate(statMenuPrefab);
         tk2dSprite[] sprites = statMenu.GetComponentsInChildren<tk2dSprite>();
 
         foreach (tk2dSprite spr in sprites)

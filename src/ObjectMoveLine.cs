@@ -28,7 +28,7 @@ public class ObjectMoveLine : MonoBehaviour
  
     bool delayFlag;
  
-    float intTimer;
+    float delayTimer;
  
     public MoveState moveState;
      
@@ -45,10 +45,10 @@ public class ObjectMoveLine : MonoBehaviour
         // While waiting out the delay the object does not move.
         if (delayFlag)
         {
-            intTimer += Time.deltaTime;
-            if (intTimer > delay)
+            delayTimer += Time.deltaTime;
+            if (delayTimer > delay)
             {
-                intTimer = 0;
+                delayTimer = 0;
                 delayFlag = false;
             }
             else

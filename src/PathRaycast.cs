@@ -13,7 +13,7 @@ public class PathRaycast : MonoBehaviour
 
     int layerMask = 1;
 
-    Vector3 oldHitPoint = new Vector3 (0, 0, 0);
+    Vector3 oldHitPoint = Vector3.zero;
     /// <summary>
     /// Names for cached dot copies by index, one per goCash slot.
     /// </summary>
@@ -27,7 +27,7 @@ public class PathRaycast : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < goCash.Length; i++)
         {
             goCash [i] = null;
         }
@@ -36,12 +36,12 @@ public class PathRaycast : MonoBehaviour
         targetPointSprite = targetPoint.GetComponent<tk2dSprite> ();
 
         // Both templates start fully transparent in darkColor.
-        Color blackColor = darkColor;
-        blackColor.a = 0;
+        Color transparentColor = darkColor;
+        transparentColor.a = 0;
 
         if (targetPointSprite != null)
         {
-            targetPointSprite.color = blackColor;
+            targetPointSprite.color = transparentColor;
         }
 
         // Aiming hits only colliders on the Default layer.
@@ -51,7 +51,7 @@ public class PathRaycast : MonoBehaviour
         tk2dSprite pathPointSprite = pathPoint.GetComponent<tk2dSprite> ();
         if (pathPointSprite != null)
         {
-            pathPointSprite.color = blackColor;
+            pathPointSprite.color = transparentColor;
         }
         
         // myEnabled starts true, so this call is not skipped by the early return and the line

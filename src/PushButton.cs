@@ -25,9 +25,9 @@ public class PushButton : MonoBehaviour {
 
 			GetComponent<AudioSource>().Play();
 
-			LunkaScript aScript = thePrefab.GetComponent<LunkaScript>();
-			if (aScript != null)
-				aScript.MyEnable(true);
+			LunkaScript lunkaScript = thePrefab.GetComponent<LunkaScript>();
+			if (lunkaScript != null)
+				lunkaScript.MyEnable(true);
 		}
 	}
 }

@@ -48,26 +48,26 @@ public class StatMenu : MonoBehaviour
         if ((lives != null) && (TransformKubok != null))
         {
             Lives l = lives.GetComponent<Lives>();
-            tk2dSprite kubok1 = TransformKubok.GetComponent<tk2dSprite>();
+            tk2dSprite kubokSprite = TransformKubok.GetComponent<tk2dSprite>();
 
-            if ((l != null) && (kubok1 != null))
+            if ((l != null) && (kubokSprite != null))
             {
-                int il = l.iLives;
+                int livesLeft = l.iLives;
                 // If 0..2 lives remain, trophy sprite mKubok3..mKubok1 is shown. Any other count
                 // removes only the sprite component.
-                if ((il > -1) && (il < 3))
+                if ((livesLeft > -1) && (livesLeft < 3))
                 {
-                    kubok1.spriteId = kubok1.GetSpriteIdByName("mKubok" + (3 - il));
+                    kubokSprite.spriteId = kubokSprite.GetSpriteIdByName("mKubok" + (3 - livesLeft));
                 }
                 else
                 {
-                    Destroy(kubok1);
+                    Destroy(kubokSprite);
                 }
 
                 if (!bestRecord)
                 {
                     // This stores 3 - lives even when the lives count is outside 0..2.
-                    PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Kubok", 3 - il);
+                    PlayerPrefs.SetInt(SceneManager.GetActiveScene().name + "Kubok", 3 - livesLeft);
                 }
             }
         }

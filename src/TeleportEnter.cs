@@ -71,8 +71,8 @@ public class TeleportEnter : MonoBehaviour
 				{
                     // Damp by 0.998 once per rounded-up unit of the physics modifier; 1.5 gives
                     // two steps, about 0.996.
-                    int i = (int) Mathf.Ceil(Ball.PhysicsMod());
-                    for (int ii = 0; ii < i; ii++)
+                    int count = (int) Mathf.Ceil(Ball.PhysicsMod());
+                    for (int i = 0; i < count; i++)
                     {
 					    other.gameObject.transform.GetComponent<Rigidbody>().velocity = other.gameObject.transform.GetComponent<Rigidbody>().velocity * 0.998f;
                     }
@@ -103,13 +103,13 @@ public class TeleportEnter : MonoBehaviour
 					    other.gameObject.transform.position = v;
 					    for (int i = 0; i < sprites.Length; i++) 
 					    {
-						    sprites[i].scale = new Vector3(1.0f, 1.0f, 1.0f);
-						    sprites[i].color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+						    sprites[i].scale = Vector3.one;
+						    sprites[i].color = Color.white;
 					    }
 					    // Eject along the exit's local X axis at 1400. The rename and the ignored
 					    // collision keep the exit from hitting the ball until TeleportExit resets
 					    // them.
-					    other.GetComponent<Rigidbody>().velocity = exit.transform.rotation * new Vector3(1.0f, 0.0f, 0.0f) * 1400.0f;				
+					    other.GetComponent<Rigidbody>().velocity = exit.transform.rotation * Vector3.right * 1400.0f;				
 					    other.name = "TeleportedBall";
 					    Physics.IgnoreCollision(other.transform.GetComponent < Collider >(), exit.transform.GetComponent<Collider>());
 					} 

@@ -42,10 +42,10 @@ public class TrubaTrigger : MonoBehaviour
 				other.transform.position = new_position;
 				
 				ball = other.gameObject;
-				TrubaTrigger ottp = otherTrigger.GetComponent<TrubaTrigger>();
-				if (ottp != null)
+				TrubaTrigger otherTruba = otherTrigger.GetComponent<TrubaTrigger>();
+				if (otherTruba != null)
 				{
-					ottp.ball = other.gameObject;
+					otherTruba.ball = other.gameObject;
 				}
 			}
 		}
@@ -54,8 +54,8 @@ public class TrubaTrigger : MonoBehaviour
 		if (other.gameObject.name.StartsWith("Ball") && (ball == other.gameObject))
 		{
 			ball = null;
-			TrubaTrigger ottp = otherTrigger.GetComponent<TrubaTrigger>();
-			if ((ottp != null)&&(ottp.ball == null))
+			TrubaTrigger otherTruba = otherTrigger.GetComponent<TrubaTrigger>();
+			if ((otherTruba != null)&&(otherTruba.ball == null))
 			{
 				// Collision with the pipe body is restored only when neither end still holds the
 				// ball.
