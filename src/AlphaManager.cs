@@ -14,8 +14,8 @@ public class AlphaManager : MonoBehaviour
         {
             // Sprites are set to fully transparent first, then faded to opaque at rate 2, which is
             // roughly half a second.
-            tk2dSprite[] list = (tk2dSprite[]) FindObjectsOfType(typeof(tk2dSprite));
-            foreach (tk2dSprite spr in list)
+            tk2dSprite[] sprites = (tk2dSprite[]) FindObjectsOfType(typeof(tk2dSprite));
+            foreach (tk2dSprite spr in sprites)
             {
                 if (spr.name == "BG")
                     continue;
@@ -34,33 +34,33 @@ public class AlphaManager : MonoBehaviour
 
         // Text always gets a copyAlphaFromParent, even when the scene starts visible; the check
         // avoids adding a second one.
-        tk2dTextMesh[] list2 = (tk2dTextMesh[])FindObjectsOfType(typeof(tk2dTextMesh));
-        foreach (tk2dTextMesh spr in list2)
+        tk2dTextMesh[] textMeshes = (tk2dTextMesh[])FindObjectsOfType(typeof(tk2dTextMesh));
+        foreach (tk2dTextMesh textMesh in textMeshes)
         {
-			copyAlphaFromParent parentComp = spr.gameObject.GetComponent< copyAlphaFromParent >();
+			copyAlphaFromParent parentComp = textMesh.gameObject.GetComponent< copyAlphaFromParent >();
 
 			if(parentComp != null )
 				continue;
 
-			spr.gameObject.AddComponent< copyAlphaFromParent >();
+			textMesh.gameObject.AddComponent< copyAlphaFromParent >();
         }
 
-		TMPro.TextMeshPro[] list3 = (TMPro.TextMeshPro[])FindObjectsOfType(typeof(TMPro.TextMeshPro));
-		foreach (TMPro.TextMeshPro spr in list3)
+		TMPro.TextMeshPro[] tmpTexts = (TMPro.TextMeshPro[])FindObjectsOfType(typeof(TMPro.TextMeshPro));
+		foreach (TMPro.TextMeshPro tmpText in tmpTexts)
 		{
-			copyAlphaFromParent parentComp = spr.gameObject.GetComponent<copyAlphaFromParent>();
+			copyAlphaFromParent parentComp = tmpText.gameObject.GetComponent<copyAlphaFromParent>();
 
 			if (parentComp != null)
 				continue;
 
-			spr.gameObject.AddComponent<copyAlphaFromParent>();
+			tmpText.gameObject.AddComponent<copyAlphaFromParent>();
 		}
 	}
 
     void FadeOut()
     {
-        tk2dSprite[] list = (tk2dSprite[])FindObjectsOfType(typeof(tk2dSprite));
-        foreach (tk2dSprite spr in list)
+        tk2dSprite[] sprites = (tk2dSprite[])FindObjectsOfType(typeof(tk2dSprite));
+        foreach (tk2dSprite spr in sprites)
         {
             if (spr.name == "BG")
                 continue;
@@ -78,8 +78,8 @@ public class AlphaManager : MonoBehaviour
     /// </summary>
     void FadeOff()
     {
-        tk2dSprite[] list = (tk2dSprite[])FindObjectsOfType(typeof(tk2dSprite));
-        foreach (tk2dSprite spr in list)
+        tk2dSprite[] sprites = (tk2dSprite[])FindObjectsOfType(typeof(tk2dSprite));
+        foreach (tk2dSprite spr in sprites)
         {
             if (spr.name == "BG")
                 continue;
@@ -95,22 +95,22 @@ public class AlphaManager : MonoBehaviour
             }
         }
 
-		tk2dTextMesh[] list2 = (tk2dTextMesh[])FindObjectsOfType(typeof(tk2dTextMesh));
-		foreach (tk2dTextMesh spr in list2)
+		tk2dTextMesh[] textMeshes = (tk2dTextMesh[])FindObjectsOfType(typeof(tk2dTextMesh));
+		foreach (tk2dTextMesh textMesh in textMeshes)
 		{
-			Color temp = spr.color;
+			Color temp = textMesh.color;
 			temp.a = 0.0f;
-			spr.color = temp;
+			textMesh.color = temp;
 			// A tk2dTextMesh needs Commit before its colour change is shown.
-			spr.Commit();
+			textMesh.Commit();
 		}
 
-		TMPro.TextMeshPro[] list3 = (TMPro.TextMeshPro[])FindObjectsOfType(typeof(TMPro.TextMeshPro));
-		foreach (TMPro.TextMeshPro spr in list3)
+		TMPro.TextMeshPro[] tmpTexts = (TMPro.TextMeshPro[])FindObjectsOfType(typeof(TMPro.TextMeshPro));
+		foreach (TMPro.TextMeshPro tmpText in tmpTexts)
 		{
-			Color temp = spr.color;
+			Color temp = tmpText.color;
 			temp.a = 0.0f;
-			spr.color = temp;
+			tmpText.color = temp;
 		}
 	}
 }

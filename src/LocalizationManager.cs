@@ -78,13 +78,13 @@ public class LocalizationManager : MonoBehaviour
 		// A null resolver stops external DTD and entity resolution.
 		xmlDoc.XmlResolver = null;
 		
-		string stream = string.Empty;
+		string xmlText = string.Empty;
 		// WebGL reads a Resources text asset, Android reads streaming assets through WWW, and
 		// other platforms read the file directly.
 		if (Application.platform == RuntimePlatform.WebGLPlayer) 
 		{
 			TextAsset filedata = Resources.Load("languages") as TextAsset;
-			stream = filedata.text;
+			xmlText = filedata.text;
 		} 
 		else if (Application.platform == RuntimePlatform.Android) 
 		{
@@ -93,7 +93,7 @@ public class LocalizationManager : MonoBehaviour
 			while ( !reader.isDone) {
 				
 			}
-			stream = reader.text;
+			xmlText = reader.text;
 		}
 		else
 		{
@@ -104,12 +104,12 @@ public class LocalizationManager : MonoBehaviour
 			}
 			
 			StreamReader sr = new StreamReader(filePathF);
-			stream = sr.ReadToEnd();
+			xmlText = sr.ReadToEnd();
 			sr.Close();
 		}
 
 		// The text is encoded as UTF-8 bytes so that XmlDocument can parse it from a stream.
-		Byte[] bytes = System.Text.Encoding.UTF8.GetBytes(stream);
+		Byte[] bytes = System.Text.Encoding.UTF8.GetBytes(xmlText);
 		MemoryStream st = new MemoryStream (bytes);
 		st.Flush();			
 		st.Position = 0;

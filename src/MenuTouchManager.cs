@@ -81,7 +81,7 @@ public class MenuTouchManager : MonoBehaviour
                                     }
                                     else
                                     {
-                                        hit.collider.gameObject.SendMessage ("OnEnded", new Vector2(0,0));
+                                        hit.collider.gameObject.SendMessage ("OnEnded", Vector2.zero);
                                     }
                                 }
                             }

@@ -133,8 +133,8 @@ public class SoundManager : MonoBehaviour
 
 		GameObject go = GetInstance().gameObject;
 		AudioSource aAS = go.AddComponent<AudioSource>();
-		List<AudioClip> asSource = (List<AudioClip>)hashTable[a_name];
-        aAS.clip = asSource[UnityEngine.Random.Range(0, asSource.Count)];
+		List<AudioClip> clips = (List<AudioClip>)hashTable[a_name];
+        aAS.clip = clips[UnityEngine.Random.Range(0, clips.Count)];
 		aAS.volume = a_volume;
 		aAS.Play();
 		Destroy(aAS, aAS.clip.length);
@@ -151,8 +151,8 @@ public class SoundManager : MonoBehaviour
 		
 		GameObject go = new GameObject(a_name);
 		AudioSource aAS = go.AddComponent<AudioSource>();
-		List<AudioClip> asSource = (List<AudioClip>)hashTable[a_name];
-        aAS.clip = asSource[UnityEngine.Random.Range(0, asSource.Count)];
+		List<AudioClip> clips = (List<AudioClip>)hashTable[a_name];
+        aAS.clip = clips[UnityEngine.Random.Range(0, clips.Count)];
 		aAS.volume = a_volume;
 		aAS.Play();
 		Destroy(go, aAS.clip.length);

@@ -18,7 +18,7 @@ public class TouchManager : MonoBehaviour
     private bool firstRotate = false;
     
 	private int start_fingerId = -1;
-	Vector3 finger_pos = new Vector3(0,0,0);
+	Vector3 finger_pos = Vector3.zero;
 	
 	private StarterMech starterMechScript;
 	private bool on_control = false;
@@ -29,7 +29,7 @@ public class TouchManager : MonoBehaviour
 	
 	private float rotateDelay = 0.4f;
 	
-	private float int_timer = 0.4f;
+	private float rotateTimer = 0.4f;
 	
 	void Start()
 	{
@@ -48,7 +48,7 @@ public class TouchManager : MonoBehaviour
 	private int RecalcStarterMech(Vector3 end)
 	{
         // Client-advised for View port change
-        if ((bool)tk2dCamera.Instance)
+        if (tk2dCamera.Instance)
         {
             Camera screenCamera = tk2dCamera.Instance.ScreenCamera;
 
@@ -130,16 +130,16 @@ public class TouchManager : MonoBehaviour
             return;
         }
         
-		Vector3 direction = transform.rotation * new Vector3(0,-1,0);
+		Vector3 direction = transform.rotation * Vector3.down;
  		direction.Normalize();
 		
 		Vector3 pos = ballPoint.transform.position;
 		// The spawn point moves 10 units along the launcher's local y per index step.
-		Vector3 f = transform.rotation * new Vector3(0,ballPos*10,0);
+		Vector3 offset = transform.rotation * new Vector3(0,ballPos*10,0);
 		pos.z = -5;
 		
 		
-		GameObject go = GameObject.Instantiate(thePrefab,(pos + f),transform.rotation) as GameObject;
+		GameObject go = GameObject.Instantiate(thePrefab,(pos + offset),transform.rotation);
 		
 		
 		int posNorm = ballPos;
@@ -213,10 +213,10 @@ public class TouchManager : MonoBehaviour
 		{
 			return;
 		}
-		Color col1 = new Color(0.8f, 0.5f, 0.02f);
-		Color col2 = new Color(0.149f, 0.718f, 0.063f);
+		Color orange = new Color(0.8f, 0.5f, 0.02f);
+		Color green = new Color(0.149f, 0.718f, 0.063f);
 		float p = a_value / this.rotateDelay;
-		Color col = Color.Lerp(col2, col1, p);
+		Color col = Color.Lerp(green, orange, p);
 		this.SetRaycastColor(col);
 	}
 	
@@ -238,7 +238,7 @@ public class TouchManager : MonoBehaviour
 		foreach (Touch touch in Input.touches)
 		{
             // Client-advised
-            if ((bool)tk2dCamera.Instance)
+            if (tk2dCamera.Instance)
             {
                 Camera screenCamera = tk2dCamera.Instance.ScreenCamera;
 
@@ -269,27 +269,27 @@ public class TouchManager : MonoBehaviour
                             // slingshot-style. The -90 aligns local +y with targetAngle.
                             targetAngle = Mathf.Atan2(-delt.y, -delt.x);
                             float angle_between_quat = Quaternion.Angle(transform.rotation, Quaternion.AngleAxis(Mathf.Rad2Deg * targetAngle - 90, Vector3.forward));
-                            // int_timer counts up while the aim is off and down once it is
+                            // rotateTimer counts up while the aim is off and down once it is
                             // aligned. It is clamped to 0 before counting up and to 3*rotateDelay
                             // before counting down, so rotation starts only after about
                             // rotateDelay of steady touching.
                             if (Mathf.Abs(angle_between_quat) > 0.05f)
                             {
-                                if (this.int_timer < 0)
+                                if (this.rotateTimer < 0)
                                 {
-                                    this.int_timer = 0;
+                                    this.rotateTimer = 0;
                                 }
-                                this.int_timer += Time.deltaTime;
-                                this.SetRaycastColorSafe(this.int_timer);
+                                this.rotateTimer += Time.deltaTime;
+                                this.SetRaycastColorSafe(this.rotateTimer);
                             }
                             else
                             {
-                                if (this.int_timer > rotateDelay * 3)
+                                if (this.rotateTimer > rotateDelay * 3)
                                 {
-                                    this.int_timer = rotateDelay * 3;
+                                    this.rotateTimer = rotateDelay * 3;
                                 }
-                                this.int_timer -= Time.deltaTime;
-                                this.SetRaycastColorSafe(this.int_timer);
+                                this.rotateTimer -= Time.deltaTime;
+                                this.SetRaycastColorSafe(this.rotateTimer);
                             }
                             // This caps the turn per frame: with a 30 degree gap and speed 3,
                             // coeff is 0.1 and the Lerp moves about 3 degrees. Until the
@@ -304,7 +304,7 @@ public class TouchManager : MonoBehaviour
                             {
                                 coeff = speed / angle_between_quat;
                             }
-                            if (this.int_timer > rotateDelay)
+                            if (this.rotateTimer > rotateDelay)
                             {
                                 transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.AngleAxis(Mathf.Rad2Deg * targetAngle - 90, Vector3.forward), coeff);
                             }
@@ -338,7 +338,7 @@ public class TouchManager : MonoBehaviour
                             on_control = true;
                             firstRotate = true;
                             isTouchOnStart = true;
-                            this.int_timer = this.rotateDelay;
+                            this.rotateTimer = this.rotateDelay;
                         }
                         // UI buttons act on touch end only when no spring pull is active.
                         if (hit.collider.gameObject.name.StartsWith("button"))
@@ -389,7 +389,7 @@ public class TouchManager : MonoBehaviour
 		}
 		// The mouse pulls as finger 100: a press on the StartButton takes the spring, and the
 		// pointer sets the tension while the button is held and when it is released.
-		if (Input.GetMouseButtonDown(0) && (start_fingerId == -1) && myEnable && (bool)tk2dCamera.Instance)
+		if (Input.GetMouseButtonDown(0) && (start_fingerId == -1) && myEnable && tk2dCamera.Instance)
 		{
 			Ray ray = tk2dCamera.Instance.ScreenCamera.ScreenPointToRay(Input.mousePosition);
 			ray.origin = new Vector3(ray.origin.x, ray.origin.y, 100);
@@ -416,8 +416,8 @@ public class TouchManager : MonoBehaviour
 		{
 			if (this.start_fingerId != -1)
 			{
-				this.int_timer -= Time.deltaTime;
-				this.SetRaycastColorSafe(this.int_timer);
+				this.rotateTimer -= Time.deltaTime;
+				this.SetRaycastColorSafe(this.rotateTimer);
 			}
 		}
 		int rememberPos = -1;
