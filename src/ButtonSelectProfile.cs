@@ -7,15 +7,15 @@ public class ButtonSelectProfile : MonoBehaviour {
 		// With no profiles on disk, the player must create one before doing anything else.
 		string[] profiles = ProfileManager.GetProfilesList ();
 		if (profiles.Length == 0) {
-			GameObject o;
-			o = Instantiate (Resources.Load ("Controls/CreateProfile")) as GameObject;
+			GameObject createProfile;
+			createProfile = Instantiate (Resources.Load ("Controls/CreateProfile")) as GameObject;
 			string nick = System.Environment.UserName;
 			// A null user name falls back to the localized word; an empty one is kept as is.
 			if (nick == null)
 				nick = LocalizationManager.GetText ("Player");
-			o.SendMessage ("SetProfile", nick);
+			createProfile.SendMessage ("SetProfile", nick);
 			// Cancel is disabled so this first profile cannot be skipped.
-			o.SendMessage ("CancelEnable", false);
+			createProfile.SendMessage ("CancelEnable", false);
 		}
 	}
 	

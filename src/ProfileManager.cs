@@ -82,9 +82,8 @@ public class ProfileManager : MonoBehaviour {
 		string [] profiles= GetForbiddenProfiles ();
 		for(int index = 0; index < profiles.Length;index++) {
 
-			string str=profiles[index];
 			// Changes the combined copy in place, not the profile list on disk.
-			profiles [index] = str.ToLower() ;
+			profiles [index] = profiles[index].ToLower() ;
 		}
 		return profiles;
 

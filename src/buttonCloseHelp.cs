@@ -15,11 +15,11 @@ public class buttonCloseHelp : baseGamepadButton
         TouchManager.lastFireTime = Time.realtimeSinceStartup;
 
         // Destroying the parent removes the whole panel, this button included.
-        Transform goParent = transform.parent;
+        Transform parent = transform.parent;
         
-        if (goParent != null)
+        if (parent != null)
         {
-            Destroy(goParent.gameObject);
+            Destroy(parent.gameObject);
         }
     }
 }

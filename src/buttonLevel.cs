@@ -39,30 +39,30 @@ public class buttonLevel : baseGamepad
 
         //Kubok
         int kubok = PreviewLabs.PlayerPrefs.GetInt(levelName + "Kubok", 0);
-        Transform child2 = transform.Find("Kubok");
-        if (child2 != null) {
-            tk2dSprite s = child2.GetComponent<tk2dSprite>();
+        Transform kubokChild = transform.Find("Kubok");
+        if (kubokChild != null) {
+            tk2dSprite s = kubokChild.GetComponent<tk2dSprite>();
             // Values 1 to 3 choose slKubok1 to slKubok3; 0 removes the trophy; other values keep
             // the default sprite.
             if ((s != null) && (kubok > 0) && (kubok < 4)) {
                 s.spriteId = s.GetSpriteIdByName("slKubok" + kubok);
             }
             if (kubok == 0) {
-                Destroy(child2.gameObject);
+                Destroy(kubokChild.gameObject);
             }
         }
 
         //Almaz
         int almaz = PreviewLabs.PlayerPrefs.GetInt(levelName + "Almaz", 0);
-        Transform child3 = transform.Find("Almaz");
-        if (child3 != null) {
-            tk2dSprite s = child3.GetComponent<tk2dSprite>();
+        Transform almazChild = transform.Find("Almaz");
+        if (almazChild != null) {
+            tk2dSprite s = almazChild.GetComponent<tk2dSprite>();
             // Same rule as the trophy: 1 to 3 choose the gem sprite, 0 removes it.
             if ((s != null) && (almaz > 0) && (almaz < 4)) {
                 s.spriteId = s.GetSpriteIdByName("slAlmaz" + almaz);
             }
             if (almaz == 0) {
-                Destroy(child3.gameObject);
+                Destroy(almazChild.gameObject);
             }
         }
     }

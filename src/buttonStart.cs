@@ -15,9 +15,9 @@ public class buttonStart : MonoBehaviour
 
             // The exit confirmation is loaded from Resources on every release of the back key;
             // pressing again creates another copy.
-            Object promo = Resources.Load("ConfirmExit");
+            Object confirmExit = Resources.Load("ConfirmExit");
 
-            GameObject.Instantiate(promo);
+            GameObject.Instantiate(confirmExit);
         }
     }
 

@@ -29,9 +29,9 @@ public class deleteProfileController : MonoBehaviour {
 		string[] l_profilesList = ProfileManager.GetProfilesList ();
 		// When the last profile is gone, creation is forced with Cancel disabled.
 		if (l_profilesList.Length == 0) {
-			GameObject o;
-			o = Instantiate (Resources.Load ("Controls/CreateProfile")) as GameObject;
-			o.SendMessage ("CancelEnable", false);
+			GameObject createProfile;
+			createProfile = Instantiate (Resources.Load ("Controls/CreateProfile")) as GameObject;
+			createProfile.SendMessage ("CancelEnable", false);
 		} else {
 			Instantiate (Resources.Load ("Controls/SelectProfile"));
 		}

@@ -33,19 +33,19 @@ public class gameMenu : MonoBehaviour {
 
 	void DisableButtons()
 	{
-		GameObject[] theArray = GameObject.FindGameObjectsWithTag("Button");
-		for (int i = 0; i < theArray.Length; ++i)
+		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
+		for (int i = 0; i < buttons.Length; ++i)
 		{
-			theArray[i].SendMessage("SetDisabled");
+			buttons[i].SendMessage("SetDisabled");
 		}
 	}
 
 	void EnableButtons()
 	{
-		GameObject[] theArray = GameObject.FindGameObjectsWithTag("Button");
-		for (int i = 0; i < theArray.Length; ++i)
+		GameObject[] buttons = GameObject.FindGameObjectsWithTag("Button");
+		for (int i = 0; i < buttons.Length; ++i)
 		{
-			theArray[i].SendMessage("SetEnabled");
+			buttons[i].SendMessage("SetEnabled");
 		}
 	}
 }

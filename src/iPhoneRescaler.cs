@@ -50,27 +50,27 @@ public class iPhoneRescaler : MonoBehaviour
 		{
 			return;
 		}
-		GameObject boardTransform = GameObject.Find("Board");
-		GameObject boardTransform2 = GameObject.Find("Board2");
-		GameObject boardTransform3 = GameObject.Find("Board3");
-		GameObject bgTransform = GameObject.Find("BG");
+		GameObject board = GameObject.Find("Board");
+		GameObject board2 = GameObject.Find("Board2");
+		GameObject board3 = GameObject.Find("Board3");
+		GameObject bg = GameObject.Find("BG");
 
-		if (bgTransform == null)
+		if (bg == null)
 		{
-			bgTransform = GameObject.Find("buttonBG");
+			bg = GameObject.Find("buttonBG");
 		}
 
 		// Level boards get "BoardSides" at the top level. Otherwise the menu art becomes a child
 		// of the background and is renamed "BG", so the AlphaManager fades skip it.
-		if (boardTransform != null || boardTransform2 != null || boardTransform3 != null)
+		if (board != null || board2 != null || board3 != null)
 		{
 			var sides = Instantiate(Resources.Load("BoardSides"));
 		}
 		else
-		if (bgTransform != null)
+		if (bg != null)
 		{
 			GameObject side = Instantiate(Resources.Load("Sides")) as GameObject;
-			side.transform.parent = bgTransform.transform;
+			side.transform.parent = bg.transform;
 			side.name = "BG";
 		}
 	}

@@ -47,9 +47,9 @@ public class menuNavigate : MonoBehaviour
                     // A stage is entered only while its "StageEnabled" child has a renderer that
                     // is switched on.
                     Transform stageEnabled = transform.Find ("StageEnabled");
-                    bool ss = false;
-                    if (stageEnabled.GetComponent<Renderer> () != null) ss = stageEnabled.gameObject.GetComponent<Renderer> ().enabled;
-                    if (ss)
+                    bool stageIsEnabled = false;
+                    if (stageEnabled.GetComponent<Renderer> () != null) stageIsEnabled = stageEnabled.gameObject.GetComponent<Renderer> ().enabled;
+                    if (stageIsEnabled)
                     {
                         OnButtonPressed ();
                     }

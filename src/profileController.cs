@@ -27,8 +27,8 @@ public class profileController : MonoBehaviour {
 
 	}
 	void RenameProfile(){
-		GameObject o;
-		o = Instantiate (Resources.Load ("Controls/RenameProfile")) as GameObject;
+		GameObject dialog;
+		dialog = Instantiate (Resources.Load ("Controls/RenameProfile")) as GameObject;
 		// Destroy is deferred, so profileList can still be read below.
 		Destroy(gameObject);
 		tk2dUIToggleButton selectedButton = profileList.SelectedToggleButton;
@@ -37,20 +37,20 @@ public class profileController : MonoBehaviour {
 			pb = selectedButton.GetComponent<profileButton> ();
 
 		// With no selection the rename dialog opens empty and oldName stays null.
-		if (o != null && pb != null)
-			o.SendMessage ("SetProfile", pb.profileName);
+		if (dialog != null && pb != null)
+			dialog.SendMessage ("SetProfile", pb.profileName);
 
 	}
 	void DeleteProfile(){
-		GameObject o;
-		o = Instantiate (Resources.Load ("Controls/DeleteProfile")) as GameObject;
+		GameObject dialog;
+		dialog = Instantiate (Resources.Load ("Controls/DeleteProfile")) as GameObject;
 		tk2dUIToggleButton selectedButton = profileList.SelectedToggleButton;
 		profileButton pb=null;
 		if (selectedButton != null)
 			pb = selectedButton.GetComponent<profileButton> ();
 		
-		if (o != null && pb != null)
-			o.SendMessage ("SetProfile", pb.profileName);
+		if (dialog != null && pb != null)
+			dialog.SendMessage ("SetProfile", pb.profileName);
 		Destroy(gameObject);
 	}
 

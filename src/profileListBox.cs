@@ -10,10 +10,10 @@ public class profileListBox : MonoBehaviour {
 		int l_profilesCount = 0;
 		foreach (string str in profiles) {
 			// Each profile becomes a radio button placed 60 units below the previous one.
-			GameObject o = Instantiate(Resources.Load("Controls/RadioBtn"))as GameObject;
-			o.transform.parent = transform;
-			o.transform.localPosition = new Vector3(0,startY, 0);
-			o.SendMessage("SetProfileName", str);
+			GameObject radioButton = Instantiate(Resources.Load("Controls/RadioBtn"))as GameObject;
+			radioButton.transform.parent = transform;
+			radioButton.transform.localPosition = new Vector3(0,startY, 0);
+			radioButton.SendMessage("SetProfileName", str);
 			startY -= 60.0f;
 			l_profilesCount ++;
 		}

@@ -81,8 +81,7 @@ public class sliderSelectStage : MonoBehaviour {
 	}
 
     void OnEnded(Vector3 offset){
-        Vector2 aNormalizedOffset = new Vector2(offset.x, offset.y);
-        OnEnded(aNormalizedOffset);
+        OnEnded(new Vector2(offset.x, offset.y));
     }
 
 	public void RecalcPos(FillState a_state)
@@ -95,7 +94,7 @@ public class sliderSelectStage : MonoBehaviour {
             return;
         }
 
-        string name = string.Empty; 
+        string nearestName = string.Empty; 
         Vector3 screenCenter = new Vector3(1024, 768, 0);
 		Vector3 targetPos = screenCenter;
 		float dist = 1000000;
@@ -106,7 +105,7 @@ public class sliderSelectStage : MonoBehaviour {
 			{
 				dist = aDist;
 				targetPos = child.position;
-                name = child.name;
+                nearestName = child.name;
 			}
 		}		
 		Vector3 position = transform.position;
@@ -116,7 +115,7 @@ public class sliderSelectStage : MonoBehaviour {
 		internalSpeed = speed;
 
         if (pageController != null)
-            pageController.SendMessage("SetActive", name);
+            pageController.SendMessage("SetActive", nearestName);
     }
 
     void SetPos(string a_name){

@@ -19,10 +19,10 @@ public class stageEnabler : MonoBehaviour
     
     public void TryToEnable()
     {
-        GameObject go = GameObject.Find("Collected");
-        if (go != null)
+        GameObject collected = GameObject.Find("Collected");
+        if (collected != null)
         {
-            menuTotalCounter counter = go.GetComponent<menuTotalCounter>();
+            menuTotalCounter counter = collected.GetComponent<menuTotalCounter>();
             if (counter != null)
             {
                 // Both thresholds must be met; with the defaults of 0 the stage is always unlocked

@@ -24,12 +24,12 @@ public class wakeUpper : MonoBehaviour {
 	
 	void wakeUp()
 	{
-		GameObject[] gos = GameObject.FindGameObjectsWithTag("Ball");
-		for (int i = 0; i < gos.Length; i++)
+		GameObject[] balls = GameObject.FindGameObjectsWithTag("Ball");
+		for (int i = 0; i < balls.Length; i++)
 		{
-			if (gos[i].GetComponent<Rigidbody>().IsSleeping())
+			if (balls[i].GetComponent<Rigidbody>().IsSleeping())
 			{
-				gos[i].GetComponent<Rigidbody>().WakeUp();
+				balls[i].GetComponent<Rigidbody>().WakeUp();
 			}
 		}
 	}
