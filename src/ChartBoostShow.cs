@@ -5,10 +5,6 @@ public class ChartBoostShow : MonoBehaviour
 {
     public static float nextShowTime = 0;
 
-    public ChartBoostShow()
-    {
-    }
-
     /// <summary>
     /// Sums the weights of all ad managers; a weight of zero leaves that manager out of the draw.
     /// </summary>

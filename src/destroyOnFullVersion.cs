@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class destroyOnFullVersion : MonoBehaviour
 {
-    public destroyOnFullVersion()
-    {
-    }
-
     void Awake()
     {
         // Has no effect in either version.

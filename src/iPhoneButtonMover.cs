@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class iPhoneButtonMover : MonoBehaviour
 {
-    public iPhoneButtonMover()
-    {
-    }
-
     void Start()
     {
         // Pushes buttons outward on phones: the left half, with x below 1024, moves left and the
