@@ -10,8 +10,6 @@ public class SplineComponent : MonoBehaviour
     // sample, so the samples must be short for the distance to match the path (16 left a 4% error).
     const int SAMPLES = 128;
 
-    public SplineComponent() { }
-
     /// <summary>
     /// The point distance world units along the path from the first child; the distance wraps
     /// around the loop. One child gives its position, none gives this object's position.

@@ -23,8 +23,6 @@ public class baseGamepad : MonoBehaviour
     // The axis must come back to the centre before the next move.
     static bool axisCentred = true;
 
-    public baseGamepad() { }
-
     protected void Start()
     {
         if (!myActive) {

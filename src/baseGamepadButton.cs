@@ -9,8 +9,6 @@ public class baseGamepadButton : baseGamepad
     // The transform that shows the selection (derived buttons set their own).
     public Transform obj;
 
-    public baseGamepadButton() { }
-
     protected void Update()
     {
         if (!baseGamepadSingleton.UseJoystick) {

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class baseGamepadSingleton : MonoBehaviour
 {
-    public baseGamepadSingleton() { }
-
     /// <summary>
     /// True when the engine lists a joystick with a non-empty name.
     /// </summary>

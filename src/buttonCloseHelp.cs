@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class buttonCloseHelp : baseGamepadButton
 {
-    public buttonCloseHelp() {}
-    
     public void Start()
     {
         base.Start();

@@ -11,8 +11,6 @@ public class buttonDisableHelp : baseGamepadButton {
     private int myValue = 0;
     private bool myEnable = true;
 
-    public buttonDisableHelp() { }
-
     // Use this for initialization
     public void Start() {
         // Read the stored value before base.Start so the icon is right from the first frame.

@@ -3,8 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class buttonExitFromGame : MonoBehaviour {
 
-    public buttonExitFromGame() {}
-
     public void OnButtonPressed() {
         SoundManager.PlayAudio("menu_click");
         // The active scene must be named Scene followed by an integer or int.Parse throws. Each

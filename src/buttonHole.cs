@@ -3,8 +3,6 @@ using DentedPixel;
 
 public class buttonHole : MonoBehaviour {
 
-    public buttonHole() { }
-
     // Use this for initialization
     void Start () {
 

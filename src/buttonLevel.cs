@@ -6,8 +6,6 @@ public class buttonLevel : baseGamepad
 {
     public string levelName;
 
-    public buttonLevel() { }
-
     void Start() {
         // Scene1 is always unlocked, written on every Start.
         PreviewLabs.PlayerPrefs.SetInt("Scene1Enabled", 1);

@@ -5,8 +5,6 @@ public class buttonMusic : MonoBehaviour {
     float timer = 0;
     private bool myEnable = true;
 
-    public buttonMusic() { }
-
     // Use this for initialization
     void Start () {
         UpdateIcon();

@@ -5,8 +5,6 @@ public class buttonSound : MonoBehaviour
     float timer = 0;
     private bool myEnable = true;
 
-    public buttonSound() { }
-
     // Use this for initialization
     void Start()
     {
